@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace AppFrameWork
+{
+public class GlobalFunc
+{
+}
+}

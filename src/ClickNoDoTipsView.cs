@@ -1,0 +1,47 @@
+using UnityEngine.UI;
+using DG.Tweening;
+using UnityEngine;
+using SimpleJSON;
+using AppFrameWork;
+/// <summary>
+/// 点击无操作提示界面
+/// </summary>
+public class ClickNoDoTipsView : UIWindow
+{
+    [SerializeField] private Button Panel;
+    [SerializeField] private Button Close;
+
+    public override void onInit()
+    {
+        windowID = enWinID.WI_ClickNoDoTipsView;
+        windowType = enWinType.WT_PopUp;
+        base.onInit();
+    }
+
+	private void Awake()
+	{
+		Panel.onClick.AddListener(panelCallback);
+        Close.onClick.AddListener(closeCallback);
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    /*
+    * 更新界面
+    */
+    public override void onUpdateView(object values = null)
+    {
+        base.onUpdateView(values);
+        platformMgr.Instance.ShowFlowAd();
+    }
+}

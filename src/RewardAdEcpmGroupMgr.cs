@@ -1,0 +1,20 @@
+using cn.dalbetra.SdkConfig;
+using NorriNex;
+using UnityEngine;
+
+public class RewardAdEcpmGroupMgr : EcpmGroupBase
+{
+    static RewardAdEcpmGroupMgr instance;
+    public static RewardAdEcpmGroupMgr getInstance()
+    {
+        if (instance == null)
+        {
+            instance = new RewardAdEcpmGroupMgr();
+        }
+        return instance;
+    }
+    protected override string getAdType()
+    {
+        return AdType.reward.ToString();
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using UnityEngine.Events;
+using AppFrameWork;
+
+public class WithDrawRecordItem : BaseItem {
+
+    [SerializeField]
+    private Text m_time1;
+    [SerializeField]
+    private Text m_time2;
+    [SerializeField]
+    private Text m_num;
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+    public override void onUpdateInfo(object data = null, int index = 0)
+    {
+        base.onUpdateInfo(data, index);
+        WithDrawItemData _data = data as WithDrawItemData;
+        m_time1.text = _data.WithDrawTime;
+        m_time2.text = _data.ArriveTime;
+        m_num.text = _data.WithDrawNum+"元";
+    }
+}
