@@ -40,6 +40,7 @@ public class CheatsView : UIWindow
 
     private void onDraw() {
         App.Music.playButtonAudio("button");
+        GameData.Instance.setAdCompetence();
     }
 
 }

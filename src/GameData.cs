@@ -30,8 +30,7 @@ public class GameData
     private int m_taskID;
     private int m_lastSaveDataTime;
     /// <summary>
-    /// Day of the month used for the daily reset. saveGameData fills it only while it is zero, so
-    /// once set it keeps its loaded value.
+    /// Day of the month used for the daily reset. saveGameData sets it to the day of each save.
     /// </summary>
     private int SaveDay;
 
@@ -344,9 +343,9 @@ public class GameData
         m_playerId = playerData["PLayerID"].AsInt;
         m_firstGame = playerData["FirstGame"].AsBool;
         // A negative stored balance is clamped to zero.
-        m_redBagNum = Math.Max(playerData["RedBagNum"].AsInt, 0);
-        m_moneyNum = Math.Max(playerData["MoneyNum"].AsInt, 0);
-        m_ingotsNum = Math.Max(playerData["IngotsNum"].AsInt, 0);
+        m_redBagNum = Math.Max(playerData["RedBagNum"].AsFloat, 0);
+        m_moneyNum = Math.Max(playerData["MoneyNum"].AsFloat, 0);
+        m_ingotsNum = Math.Max(playerData["IngotsNum"].AsFloat, 0);
         m_taskID = Math.Max(playerData["TaskID"].AsInt, 0);
         m_lastSaveDataTime = playerData["LastSaveTime"].AsInt;
         m_speedUpCount = isNewDay ? playerData["SpeedUpCount"].AsInt : GameConst.SpeedUpCount;
@@ -362,6 +361,7 @@ public class GameData
         m_sign.parseData(playerData["SignData"] as JSONClass);
         m_redBagWithDrawData.parseData(playerData["RedBagWithDrawData"] as JSONClass);
         m_popRedBagVideoCount = playerData["PopRedBagVideoCount"].AsInt;
+        m_AdCompetence = playerData["AdCompetence"].AsBool;
         m_withDrawCount = isNewDay ? playerData["WithDrawCount"].AsInt : 0;
         // The bag and orchard parses append to their lists, so this runs once on the fresh
         // instance.
@@ -387,10 +387,7 @@ public class GameData
         // values subtract in the same unit.
         playerData.Add("LastSaveTime", new JSONData(Mathf.FloorToInt((float)(GameUtility.ConvertDateTimeInt(DateTime.Now) / 1000d))));
         playerData.Add("SpeedUpCount", new JSONData(m_speedUpCount));
-        if (SaveDay == 0)
-        {
-            SaveDay = DateTime.Now.Day;
-        }
+        SaveDay = DateTime.Now.Day;
         playerData.Add("SaveDay", new JSONData(SaveDay));
 
         playerData.Add("EverydayTurnCount", new JSONData(m_everydayTurnCount));
@@ -403,6 +400,7 @@ public class GameData
         playerData.Add("IngotsWithDrawVideoCount", new JSONData(m_ingotsWithDrawVideoCount));
         playerData.Add("ClickAwardDrawCount", new JSONData(m_clickAwardDrawCount));
         playerData.Add("PopRedBagVideoCount", new JSONData(m_popRedBagVideoCount));
+        playerData.Add("AdCompetence", new JSONData(m_AdCompetence));
         playerData.Add("WithDrawCount", new JSONData(m_withDrawCount));
 
         // 背包数据
@@ -795,7 +793,7 @@ public class GameData
         // e.g. 0.5 at a rate of 1000 spends 500.
         if (m_IngotsWithDrawCount <= 0)
         {
-            App.UIManager.emit("提现次数不足", null);
+            App.UIManager.addTips("提现次数不足");
             return false;
         }
         if (num * GameConst.IngotsExchange <= m_ingotsNum)

@@ -67,7 +67,7 @@ public class IngotsWithDrawLimitView : UIWindow
 
     public bool checkVideoCount(int item)
     {
-        if (GameConst.IngotsWithDrawNum[item] == GameConst.IngotsWithDrawVideoCount[item])
+        if (GameData.Instance.IngotsWithDrawVideoCount >= GameConst.IngotsWithDrawVideoCount[item])
         {
             closeCallback();
             return true;

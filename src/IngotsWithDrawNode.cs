@@ -126,7 +126,7 @@ public class IngotsWithDrawNode : MonoBehaviour
 
     public bool checkVideoCount(int item)
     {
-        if (GameConst.IngotsWithDrawNum[item] == GameConst.IngotsWithDrawVideoCount[item])
+        if (GameData.Instance.IngotsWithDrawVideoCount >= GameConst.IngotsWithDrawVideoCount[item])
         {
             return true;
         }

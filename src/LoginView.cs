@@ -37,6 +37,8 @@ public class LoginView : UIWindow
         m_loginBtn.onClick.AddListener(onLogin);
         m_userAgreementBtn.onClick.AddListener(onShowUserAgreement);
         m_privacyPolicyBtn.onClick.AddListener(onShowPrivacyPolicy);
+        App.UIManager.on(EventConst.WX_LOGIN_SUCCESS, onWXLoginSuccess);
+        App.UIManager.on(EventConst.WX_LOGIN_FAIL, onWXLoginFail);
     }
 
     private void Start()
@@ -121,7 +123,7 @@ public class LoginView : UIWindow
         App.UIManager.showWindow(enWinID.WI_PrivacyPolicyView).onUpdateView(null);
     }
 
-    private void onWXLoginSuccess()
+    private void onWXLoginSuccess(object eventParams = null)
     {
         // Save data is loaded before the loading window opens and this window closes.
         GameData.Instance.loadGameData();
@@ -129,7 +131,7 @@ public class LoginView : UIWindow
         this.closeCallback();
     }
 
-    private void onWXLoginFail()
+    private void onWXLoginFail(object eventParams = null)
     {
         App.UIManager.addTips("微信登录失败");
     }

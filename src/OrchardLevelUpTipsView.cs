@@ -43,6 +43,7 @@ public class OrchardLevelUpTipsView : UIWindow
     {
         Panel.onClick.AddListener(panelCallback);
         Close.onClick.AddListener(closeCallback);
+        m_drawBtn.onClick.AddListener(onRedBagDraw);
     }
 
     /// <summary>

@@ -65,7 +65,6 @@ public class OrchardSpeedUpView : UIWindow
             return;
         }
 
-        GameData.Instance.onOrchardSpeedUp();
         if (GameData.Instance.SpeedUpCount <= 0)
         {
             App.UIManager.addTips("加速次数已用完");

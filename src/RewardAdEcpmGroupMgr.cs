@@ -1,5 +1,3 @@
-using cn.dalbetra.SdkConfig;
-using NorriNex;
 using UnityEngine;
 
 public class RewardAdEcpmGroupMgr : EcpmGroupBase

@@ -61,9 +61,8 @@ public class TaskManager : MonoBehaviour
             return;
         }
         JSONClass dic = LocalStorage.getItem("TaskData") as JSONClass;
-        // parseData appends to the lists, so this must run only once per instance or every task
-        // appears twice.
-        if ((dic as JSONNode) != null)
+        // parseData appends to the lists, so the stored lists are restored only into empty ones.
+        if ((dic as JSONNode) != null && MainList.taskList.Count == 0)
         {
             //记录主任务
             MainList.parseData(dic["MainList"].AsArray);
@@ -281,10 +280,10 @@ public class TaskManager : MonoBehaviour
     {
         int finshCount = 0;
         TaskItem taskResult = new TaskItem();
-        // Expects at least three trees in OrchardDataList and three tree tasks.
+        // Trees 3 to 5 pair with the three tree tasks, which need IDs 3 to 5.
         for (int i = 0; i < 3; i++)
         {
-            OrchardTreeData treeItem = GameData.Instance.OrchardDataList[i];
+            OrchardTreeData treeItem = GameData.Instance.OrchardDataList[i + 3];
             TaskItem taskItem = UnlockTreeList.taskList[i];
             // A false unlock flag means the tree is open, as onUnlockTree sets it.
             if (!treeItem.unlock)

@@ -220,7 +220,7 @@ public class WithDrawView : UIWindow
         var slider = m_con4.transform.Find("Slider").GetComponent<Slider>();
         slider.value = (float)GameData.Instance.OrchardLevel / 25;
         slider.transform.Find("Text").GetComponent<Text>().text = GameData.Instance.OrchardLevel + "/25";
-        var sign = m_con3.transform.Find("Sign").gameObject;
+        var sign = m_con4.transform.Find("Sign").gameObject;
         sign.SetActive(false);
         slider.gameObject.SetActive(true);
         if (slider.value >= 1)
