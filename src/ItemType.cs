@@ -1,9 +1,9 @@
 /// <summary>
-/// Reward source kinds; none is zero, so it is the default.
+/// Reward source kinds; None is zero, so it is the default.
 /// </summary>
 public enum ItemType
 {
-    none,
+    None,
     video,
     turn,
     tree,
