@@ -46,7 +46,7 @@ public class DailyTaskItem : MonoBehaviour
              if (m_taskItem == null)
                  return;
              m_content.text = new StringBuilder().Append("看").Append(m_taskItem.taskNeedNum).Append("次视频").ToString();
-             m_progressBar.value = GameData.Instance.EverydayVideoCount / m_taskItem.taskNeedNum;
+             m_progressBar.value = (float)GameData.Instance.EverydayVideoCount / m_taskItem.taskNeedNum;
         } else if (m_itemType == ItemType.turn)
         {
             m_taskItem = TaskManager.Instance.checkTurnTask();
@@ -54,7 +54,7 @@ public class DailyTaskItem : MonoBehaviour
             if (m_taskItem == null)
                 return;
             m_content.text = new StringBuilder().Append("玩").Append(m_taskItem.taskNeedNum).Append("次大转盘").ToString();
-            m_progressBar.value = GameData.Instance.EverydayTurnCount / m_taskItem.taskNeedNum;
+            m_progressBar.value = (float)GameData.Instance.EverydayTurnCount / m_taskItem.taskNeedNum;
         } else if (m_itemType == ItemType.tree)
         {
             m_taskItem = TaskManager.Instance.checkLevelUpTask();
@@ -65,7 +65,7 @@ public class DailyTaskItem : MonoBehaviour
             Debug.Log(GameData.Instance.EverydayTreeLevelUpCount);
             Debug.Log(m_taskItem.taskNeedNum);
             Debug.Log(GameData.Instance.EverydayTreeLevelUpCount / m_taskItem.taskNeedNum);
-            m_progressBar.value = GameData.Instance.EverydayTreeLevelUpCount / m_taskItem.taskNeedNum;
+            m_progressBar.value = (float)GameData.Instance.EverydayTreeLevelUpCount / m_taskItem.taskNeedNum;
         }
     }
 

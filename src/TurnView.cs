@@ -174,6 +174,7 @@ public class TurnView : UIWindow
         {
             if (!error)
             {
+                GameData.Instance.EverydayTurnCount += 1;
                 GameData.Instance.TurnCount -= 1;
                 var ecpm = (float)data["ecpm"].n;
                 if (ecpm <= 50)

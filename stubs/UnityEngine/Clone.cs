@@ -41,6 +41,12 @@ namespace UnityEngine
             {
                 GameObject.s_Roots.Add(root);
             }
+            if (!placed && parent == null)
+            {
+                position = src.m_Transform.position;   // a root clone lies where the original does
+                rotation = src.m_Transform.rotation;
+                placed = true;
+            }
             if (placed)
             {
                 root.m_Transform.position = position;

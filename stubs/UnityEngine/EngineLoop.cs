@@ -77,10 +77,7 @@ namespace UnityEngine
         /// audio record, sets Time back to 0. FrameUpdate subscribers and registered prefabs stay.</summary>
         public static void Reset()
         {
-            foreach (GameObject root in GameObject.s_Roots.ToArray())
-            {
-                root.DestroyTree();
-            }
+            foreach (GameObject root in GameObject.s_Roots.ToArray()) root.DestroyTree();
             GameObject.s_Roots.Clear();
             Lifecycle.s_Behaviours.Clear();
             Lifecycle.s_Coroutines.Clear();

@@ -87,10 +87,7 @@ namespace UnityEngine
 
         public Component GetComponent(Type type)
         {
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
-            }
+            foreach (Component c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
 
@@ -102,10 +99,7 @@ namespace UnityEngine
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
-            foreach (Component c in m_Components)
-            {
-                if (!c.m_Destroyed && c is T) list.Add((T)(object)c);
-            }
+            foreach (Component c in m_Components) if (!c.m_Destroyed && c is T) list.Add((T)(object)c);
             return list.ToArray();
         }
 
@@ -119,14 +113,8 @@ namespace UnityEngine
         static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
         {
             if (!includeInactive && !go.activeInHierarchy) return;
-            foreach (Component c in go.m_Components)
-            {
-                if (!c.m_Destroyed && c is T) list.Add((T)(object)c);
-            }
-            foreach (Transform child in go.m_Transform.m_Children.ToArray())
-            {
-                Collect(child.m_GameObject, includeInactive, list);
-            }
+            foreach (Component c in go.m_Components) if (!c.m_Destroyed && c is T) list.Add((T)(object)c);
+            foreach (Transform child in go.m_Transform.m_Children.ToArray()) Collect(child.m_GameObject, includeInactive, list);
         }
 
         /// <summary>Finds an active scene object by name (or by a path of names).</summary>
@@ -219,10 +207,7 @@ namespace UnityEngine
         internal void DestroyTree()
         {
             if (m_Destroyed) return;
-            foreach (Transform child in m_Transform.m_Children.ToArray())
-            {
-                child.m_GameObject.DestroyTree();
-            }
+            foreach (Transform child in m_Transform.m_Children.ToArray()) child.m_GameObject.DestroyTree();
             foreach (Component c in m_Components.ToArray())
             {
                 MonoBehaviour mb = c as MonoBehaviour;

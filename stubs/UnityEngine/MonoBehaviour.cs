@@ -43,10 +43,7 @@ namespace UnityEngine
 
         public void StopAllCoroutines()
         {
-            foreach (Coroutine co in Lifecycle.s_Coroutines)
-            {
-                if (co.m_Owner == this) co.m_Done = true;
-            }
+            foreach (Coroutine co in Lifecycle.s_Coroutines) if (co.m_Owner == this) co.m_Done = true;
         }
     }
 
@@ -97,10 +94,7 @@ namespace UnityEngine
         void Finish()
         {
             m_Done = true;
-            foreach (Coroutine co in Lifecycle.s_Coroutines.ToArray())
-            {
-                if (co.m_Wait == this && !co.m_Done) co.Advance();
-            }
+            foreach (Coroutine co in Lifecycle.s_Coroutines.ToArray()) if (co.m_Wait == this && !co.m_Done) co.Advance();
         }
 
         // Runs until the next yield that waits, or to the end. A yielded IEnumerator runs nested.
@@ -156,10 +150,7 @@ namespace UnityEngine
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb != null) UpdateState(mb);
             }
-            foreach (Transform child in go.m_Transform.m_Children.ToArray())
-            {
-                Refresh(child.m_GameObject);
-            }
+            foreach (Transform child in go.m_Transform.m_Children.ToArray()) Refresh(child.m_GameObject);
         }
 
         internal static void UpdateState(MonoBehaviour mb)
@@ -235,10 +226,7 @@ namespace UnityEngine
 
         internal static void StepCoroutines()
         {
-            foreach (Coroutine co in s_Coroutines.ToArray())
-            {
-                if (co.Ready) co.Advance();
-            }
+            foreach (Coroutine co in s_Coroutines.ToArray()) if (co.Ready) co.Advance();
             s_Coroutines.RemoveAll(co => co.m_Done);
             s_Behaviours.RemoveAll(mb => mb.m_Destroyed);
         }
