@@ -124,16 +124,20 @@ public static class Program
                 }
                 Button button = target.GetComponent<Button>();
                 Toggle toggle = target.GetComponent<Toggle>();
-                if (button != null)
+                if (button == null && toggle == null)
                 {
-                    button.onClick.Invoke();
-                    return;
+                    continue;
                 }
-                if (toggle != null)
+                try
                 {
-                    toggle.isOn = !toggle.isOn;
-                    return;
+                    // As in the player, an error in a handler is logged and the game goes on.
+                    if (button != null) button.onClick.Invoke(); else toggle.isOn = !toggle.isOn;
                 }
+                catch (Exception e)
+                {
+                    Debug.LogError(e.ToString());
+                }
+                return;
             }
         }
         output.WriteLine("no such active button: " + path);

@@ -9,7 +9,7 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Method | AttributeTargets.Property)]
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Method)]
     public sealed class HideInInspector : Attribute
     {
     }
