@@ -120,11 +120,6 @@ namespace SimpleJSON
             return ReferenceEquals(node, null) ? null : node.Value;
         }
 
-        public static implicit operator JSONNode(string s)
-        {
-            return s == null ? null : new JSONString(s);
-        }
-
         public static bool operator ==(JSONNode a, JSONNode b)
         {
             bool aNull = ReferenceEquals(a, null) || a.IsNullLike;
@@ -375,11 +370,6 @@ namespace SimpleJSON
         }
 
         public JSONData(float value)
-        {
-            m_Text = value.ToString("R", CultureInfo.InvariantCulture);
-        }
-
-        public JSONData(double value)
         {
             m_Text = value.ToString("R", CultureInfo.InvariantCulture);
         }

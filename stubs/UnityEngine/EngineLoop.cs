@@ -107,11 +107,5 @@ namespace UnityEngine
         {
             get { return EngineLoop.s_DeltaTime; }
         }
-
-        /// <summary>Simulated seconds since the start (or the last EngineLoop.Reset).</summary>
-        public static float time
-        {
-            get { return (float)EngineLoop.s_Time; }
-        }
     }
 }

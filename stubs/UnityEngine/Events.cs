@@ -15,8 +15,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> m_Calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => m_Calls.Add(call);
-        public void RemoveListener(UnityAction call) => m_Calls.RemoveAll(c => c == call);
-        public void RemoveAllListeners() => m_Calls.Clear();
 
         /// <summary>Calls the listeners present when it starts, in the order they were added.</summary>
         public void Invoke()
@@ -31,8 +29,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => m_Calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => m_Calls.RemoveAll(c => c == call);
-        public void RemoveAllListeners() => m_Calls.Clear();
         public void Invoke(T0 arg0)
         {
             foreach (UnityAction<T0> call in m_Calls.ToArray()) call(arg0);

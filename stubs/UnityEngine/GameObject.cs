@@ -226,7 +226,6 @@ namespace UnityEngine
 
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject.m_Transform;
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
 
         public T GetComponent<T>()
         {

@@ -1,8 +1,8 @@
 // Stand-in for Unity's math value types (not Unity's code): Vector2, Vector3, Quaternion, Mathf,
 // Color, ColorUtility, Rect and Random, written for what the game scripts and the other stand-ins
-// use. Rules kept from Unity: vectors compare equal when nearly equal, Euler angles rotate Z, then
-// X, then Y, Mathf.RoundToInt rounds halves to even, Random.Range(int, int) excludes its maximum
-// and Random.Range(float, float) includes it.
+// use. Rules kept from Unity: Euler angles rotate Z, then X, then Y, Mathf.RoundToInt rounds
+// halves to even, Random.Range(int, int) excludes its maximum and Random.Range(float, float)
+// includes it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -23,35 +23,7 @@ namespace UnityEngine
         public static Vector2 zero { get { return new Vector2(0f, 0f); } }
         public static Vector2 one { get { return new Vector2(1f, 1f); } }
 
-        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
-        {
-            return LerpUnclamped(a, b, Mathf.Clamp01(t));
-        }
-
-        public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t)
-        {
-            return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-        }
-
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
-        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
-
-        public static bool operator ==(Vector2 a, Vector2 b)
-        {
-            float dx = a.x - b.x, dy = a.y - b.y;
-            return dx * dx + dy * dy < 9.99999944E-11f;
-        }
-
-        public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
-
-        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
         public bool Equals(Vector2 other) { return x.Equals(other.x) && y.Equals(other.y); }
         public override bool Equals(object other) { return other is Vector2 && Equals((Vector2)other); }
@@ -76,27 +48,10 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-            z = 0f;
-        }
-
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-
-        public Vector3 normalized
-        {
-            get
-            {
-                Vector3 v = this;
-                v.Normalize();
-                return v;
-            }
-        }
 
         // Unity's rule: a vector too short to normalize becomes zero.
         public void Normalize()
@@ -139,30 +94,8 @@ namespace UnityEngine
             return (float)(Math.Acos(dot) * 180.0 / Math.PI);
         }
 
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            return LerpUnclamped(a, b, Mathf.Clamp01(t));
-        }
-
-        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
-        {
-            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-        }
-
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
-        public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-
-        public static bool operator ==(Vector3 a, Vector3 b)
-        {
-            float dx = a.x - b.x, dy = a.y - b.y, dz = a.z - b.z;
-            return dx * dx + dy * dy + dz * dz < 9.99999944E-11f;
-        }
-
-        public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
         public bool Equals(Vector3 other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z); }
         public override bool Equals(object other) { return other is Vector3 && Equals((Vector3)other); }
@@ -189,8 +122,6 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
         // Rotation by z degrees about Z, then x about X, then y about Y (Unity's order).
         public static Quaternion Euler(float x, float y, float z)
         {
@@ -211,59 +142,6 @@ namespace UnityEngine
             return Euler(euler.x, euler.y, euler.z);
         }
 
-        // Angles in degrees, each in [0, 360). A zero quaternion reads as no rotation.
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                double n = (double)x * x + (double)y * y + (double)z * z + (double)w * w;
-                if (n < 1E-12)
-                {
-                    return Vector3.zero;
-                }
-                double s = 2.0 / n;
-                double r02 = s * (x * z + y * w);
-                double r10 = s * (x * y + z * w);
-                double r11 = 1.0 - s * (x * x + z * z);
-                double r12 = s * (y * z - x * w);
-                double r22 = 1.0 - s * (x * x + y * y);
-                double r00 = 1.0 - s * (y * y + z * z);
-                double r20 = s * (x * z - y * w);
-
-                double ex, ey, ez;
-                double sinX = Math.Clamp(-r12, -1.0, 1.0);
-                ex = Math.Asin(sinX);
-                if (Math.Abs(sinX) < 0.9999999)
-                {
-                    ey = Math.Atan2(r02, r22);
-                    ez = Math.Atan2(r10, r11);
-                }
-                else
-                {
-                    // Gimbal lock: put the whole turn about the vertical axis on Y.
-                    ey = Math.Atan2(-r20, r00);
-                    ez = 0.0;
-                }
-                return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
-            }
-            set
-            {
-                this = Euler(value);
-            }
-        }
-
-        private static float Wrap(double radians)
-        {
-            double deg = radians * 180.0 / Math.PI;
-            deg %= 360.0;
-            if (deg < 0)
-            {
-                deg += 360.0;
-            }
-            float f = (float)deg;
-            return f >= 360f ? 0f : f;
-        }
-
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
             return new Quaternion(
@@ -272,14 +150,6 @@ namespace UnityEngine
                 a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
                 a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
         }
-
-        public static bool operator ==(Quaternion a, Quaternion b)
-        {
-            float dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-            return dot > 0.999999f;
-        }
-
-        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
 
         public bool Equals(Quaternion other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w); }
         public override bool Equals(object other) { return other is Quaternion && Equals((Quaternion)other); }
@@ -293,12 +163,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-        public const float Deg2Rad = PI / 180f;
-        public const float Rad2Deg = 180f / PI;
-
         public static float Abs(float f) { return Math.Abs(f); }
-        public static int Abs(int value) { return Math.Abs(value); }
 
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
@@ -310,20 +175,6 @@ namespace UnityEngine
         // Math.Round rounds halves to the even neighbour, as Unity's does (2.5 -> 2).
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
 
-        public static float Clamp(float value, float min, float max)
-        {
-            if (value < min) return min;
-            if (value > max) return max;
-            return value;
-        }
-
-        public static int Clamp(int value, int min, int max)
-        {
-            if (value < min) return min;
-            if (value > max) return max;
-            return value;
-        }
-
         public static float Clamp01(float value)
         {
             if (value < 0f) return 0f;
@@ -334,11 +185,6 @@ namespace UnityEngine
         public static float Lerp(float a, float b, float t)
         {
             return a + (b - a) * Clamp01(t);
-        }
-
-        public static float LerpUnclamped(float a, float b, float t)
-        {
-            return a + (b - a) * t;
         }
     }
 
@@ -357,26 +203,8 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public Color(float r, float g, float b)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            a = 1f;
-        }
-
-        public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-        public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
         public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-
-        public static bool operator ==(Color lhs, Color rhs)
-        {
-            float dr = lhs.r - rhs.r, dg = lhs.g - rhs.g, db = lhs.b - rhs.b, da = lhs.a - rhs.a;
-            return dr * dr + dg * dg + db * db + da * da < 9.99999944E-11f;
-        }
-
-        public static bool operator !=(Color lhs, Color rhs) { return !(lhs == rhs); }
 
         public bool Equals(Color other) { return r.Equals(other.r) && g.Equals(other.g) && b.Equals(other.b) && a.Equals(other.a); }
         public override bool Equals(object other) { return other is Color && Equals((Color)other); }
@@ -458,14 +286,6 @@ namespace UnityEngine
             this.y = y;
             this.width = width;
             this.height = height;
-        }
-
-        public Rect(Vector2 position, Vector2 size)
-        {
-            x = position.x;
-            y = position.y;
-            width = size.x;
-            height = size.y;
         }
 
         public Vector2 position

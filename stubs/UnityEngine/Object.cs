@@ -44,7 +44,6 @@ namespace UnityEngine
 
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         public override string ToString() => name + " (" + GetType().FullName + ")";
-        public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, false, Vector3.zero, Transform.Identity);
 
         public static T Instantiate<T>(T original) where T : Object
         {
@@ -52,11 +51,6 @@ namespace UnityEngine
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Instantiate(original, null, true, position, rotation);
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent, false, Vector3.zero, Transform.Identity);
-        }
 
         /// <summary>Destroys the object at the end of the current frame (or of the next frame when
         /// called between frames), as Unity does: until then it still compares unequal to null.</summary>
