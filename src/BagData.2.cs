@@ -176,7 +176,7 @@ public class OrchardTreeData
         fruitID = id;
         // The value from ConvertDateTimeInt is divided by 1000 and floored to an int. Countdowns
         // compare against this stored value.
-        plantingTime = Mathf.FloorToInt((float)(GameUtility.ConvertDateTimeInt(System.DateTime.Now) / 1000d));
+        plantingTime = (int)System.Math.Floor(GameUtility.ConvertDateTimeInt(System.DateTime.Now) / 1000d);
         App.UIManager.emit(EventConst.UPDATE_TREEARY, null);
     }
 

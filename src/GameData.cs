@@ -385,7 +385,7 @@ public class GameData
         playerData.Add("TaskID", new JSONData(m_taskID));
         // Stored with the same divide-by-1000 and floor that CompleteOfflineAward uses, so the two
         // values subtract in the same unit.
-        playerData.Add("LastSaveTime", new JSONData(Mathf.FloorToInt((float)(GameUtility.ConvertDateTimeInt(DateTime.Now) / 1000d))));
+        playerData.Add("LastSaveTime", new JSONData((int)System.Math.Floor(GameUtility.ConvertDateTimeInt(DateTime.Now) / 1000d)));
         playerData.Add("SpeedUpCount", new JSONData(m_speedUpCount));
         SaveDay = DateTime.Now.Day;
         playerData.Add("SaveDay", new JSONData(SaveDay));
@@ -741,7 +741,7 @@ public class GameData
     private void CompleteOfflineAward()
     {
         // Seconds since the last save, in the same unit as LastSaveTime.
-        int time = Mathf.FloorToInt((float)(GameUtility.ConvertDateTimeInt(DateTime.Now) / 1000d)) - Instance.LastSaveGameTime;
+        int time = (int)System.Math.Floor(GameUtility.ConvertDateTimeInt(DateTime.Now) / 1000d) - Instance.LastSaveGameTime;
 
         int hour = Mathf.FloorToInt((float)time / 3600);
 

@@ -120,7 +120,7 @@ public class TreeItem : MonoBehaviour
                 }
 
                 m_fruitGrowTime = m_fruitData["growTime"].AsInt * 60;
-                if (Mathf.FloorToInt((float)(GameUtility.ConvertDateTimeInt(System.DateTime.Now) / 1000d)) - m_plantingTime >= m_fruitGrowTime)
+                if ((int)System.Math.Floor(GameUtility.ConvertDateTimeInt(System.DateTime.Now) / 1000d) - m_plantingTime >= m_fruitGrowTime)
                 {
                     //成熟
                     m_fruitState = enTreeFruitState.Max;

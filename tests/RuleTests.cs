@@ -37,22 +37,24 @@ static class Game
         return LocalStorage.getItem(key);
     }
 
+    /// <summary>A fresh GameData (its private singleton dropped) loading the stored save.</summary>
+    public static GameData Reload()
+    {
+        typeof(GameData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        GameData.Instance.loadGameData();
+        return GameData.Instance;
+    }
+
     /// <summary>A fresh GameData on a fresh save, loaded again after edit changes the stored save.</summary>
     public static GameData Load(Action<JSONClass> edit = null)
     {
-        FieldInfo instance = typeof(GameData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
-        instance.SetValue(null, null);
         PlayerPrefs.DeleteKey("ForestData");
-        GameData.Instance.loadGameData();
-        if (edit != null)
-        {
-            JSONClass save = Stored();
-            edit(save);
-            LocalStorage.setItem("ForestData", save);
-            instance.SetValue(null, null);
-            GameData.Instance.loadGameData();
-        }
-        return GameData.Instance;
+        GameData data = Reload();
+        if (edit == null) return data;
+        JSONClass save = Stored();
+        edit(save);
+        LocalStorage.setItem("ForestData", save);
+        return Reload();
     }
 
     /// <summary>A new TaskManager restoring the stored task lists after edit changes them.</summary>
@@ -106,9 +108,7 @@ public class GameDataRuleTests
         data.onWithDraw(1);
         data.saveGameData();
 
-        typeof(GameData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        GameData read = GameData.Instance;
-        read.loadGameData();
+        GameData read = Game.Reload();
 
         Assert.NotSame(data, read);
         Assert.Equal(123.5f, read.MoneyNum);
@@ -166,10 +166,9 @@ public class GameDataRuleTests
         other.EverydayTurnCount = 2;
         other.TurnCount = 5;
         Assert.Equal(Game.Today, Game.Stored()["SaveDay"].AsInt);
-        typeof(GameData).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        GameData.Instance.loadGameData();
-        Assert.Equal(5, GameData.Instance.TurnCount);
-        Assert.Equal(2, GameData.Instance.EverydayTurnCount);
+        GameData later = Game.Reload();
+        Assert.Equal(5, later.TurnCount);
+        Assert.Equal(2, later.EverydayTurnCount);
     }
 
     [Fact]
