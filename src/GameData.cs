@@ -560,6 +560,7 @@ public class GameData
     {
         // Plants in the tree chosen by OpenTreePlantID, which must be set before this call.
         OrchardDataList[OpenTreePlantID].plantFruit(fruitID);
+        saveGameData();
     }
 
     public void onOrhcardRewardFruit(int orchardLevelID, int fruitID)
