@@ -323,7 +323,7 @@ public class GameView : AppFrameWork.UIWindow
         m_turnBtn.gameObject.SetActive(!GlobalConfig.isMarketAPK);
         m_TaskBtn.gameObject.SetActive(!GlobalConfig.isMarketAPK);
         m_onlineAwardBtn.gameObject.SetActive(!GlobalConfig.isMarketAPK);
-        m_cheatsBtn.gameObject.SetActive(!GlobalConfig.isMarketAPK);
+        m_cheatsBtn.gameObject.SetActive(!GlobalConfig.isMarketAPK && !GameData.Instance.AdCompetence);
     }
 
 

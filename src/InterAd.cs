@@ -70,6 +70,7 @@ class InterstitalCallback : ATInterstitialAdListener
         jsonObject.AddField("adType", AdType.instl.ToString());
         jsonObject.AddField("is_complete", true);
         AppFrameWork.App.UIManager.emit(EventConst.INTER_AD_CLOSE, jsonObject);
+        AppFrameWork.App.UIManager.emit("AD_CLOSE", jsonObject);
     }
 
     public void onInterstitialAdEndPlayingVideo(string placementId, ATCallbackInfo callbackInfo)

@@ -25,6 +25,9 @@ public sealed class Host : IDisposable
 
     public string PrefsPath => Path.Combine(Dir, "playerprefs.json");
 
+    /// <summary>Standard error of the last run: the game's Debug.Log lines.</summary>
+    public string Errors { get; private set; }
+
     /// <summary>Runs the host on the script's lines (quit is added) and returns standard output.</summary>
     public string Run(string script, bool noMarket = false)
     {
@@ -50,6 +53,7 @@ public sealed class Host : IDisposable
             string output = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
             error.Wait();
+            Errors = error.Result;
             return output;
         }
     }

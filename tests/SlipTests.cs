@@ -1,0 +1,171 @@
+// One test per slip mended in issue 5, run through the host where play reaches it; each fails if
+// its slip comes back.
+using System;
+using System.Linq;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using AppFrameWork;
+using SimpleJSON;
+using UnityEngine.UI;
+using Xunit;
+
+public class SlipTests
+{
+    static int OtherDay()
+    {
+        return DateTime.Now.Day == 1 ? 2 : 1;
+    }
+
+    [Fact]
+    public void SavedDayMovesOn()
+    {
+        using (var host = new Host())
+        {
+            host.Run(Host.Guide);
+            NoMarketJobTests.Edit(host, save =>
+            {
+                save["SaveDay"] = OtherDay();
+                save["EverydayTreeLevelUpCount"] = 7;
+            });
+            const string levelUp = "wait 4\nclick GameView/TreeAry0/m_unlockNode/m_moneyLevelUpBtn\nscreen";
+            Assert.Contains("GameView/n_taskNode/m_undoneNode/m_undoneContent: 升级1/10次果树", host.Run(levelUp));
+            Assert.Equal(DateTime.Now.Day, (int)host.Save["SaveDay"]);
+            Assert.Contains("GameView/n_taskNode/m_undoneNode/m_undoneContent: 升级2/10次果树", host.Run(levelUp));
+        }
+    }
+
+    [Fact]
+    public void MainTaskClaimedOnce()
+    {
+        using (var host = new Host())
+        {
+            // A fresh game: strawberries in trees 0 to 2, each sped up (if not yet ripe) and
+            // harvested; of the four with the guide's, level 2 of the orchard takes two, and the
+            // first main task needs two.
+            string play = "";
+            for (int i = 0; i < 3; i++)
+            {
+                play += "click GameView/TreeAry" + i + "/m_unlockNode/m_addFruitBtn\nwait 1\nclick PlantTerrView/m_listView/content/item_0/m_plantBtn\n";
+            }
+            for (int i = 0; i < 3; i++)
+            {
+                play += "click GameView/TreeAry" + i + "/m_unlockNode/m_speedUpBtn\nclick OrchardSpeedUpView/m_speedUpBtn\nwait 2\n"
+                    + "click GameView/TreeAry" + i + "/m_unlockNode/m_takeBtn\n";
+            }
+            string[] s = NoMarketJobTests.Screens(host.Run(Host.Login + "\n" + play
+                + "screen\nclick GameView/n_taskNode/m_doneNode/m_doneBtn\nscreen", true));
+            Assert.Contains("GameView/n_taskNode/m_doneNode/m_doneContnet: +495", s[0]);
+            Assert.Contains("GameView/n_taskNode/m_undoneNode/m_undoneContent: 草莓2/3", s[1]);
+            Assert.Equal(NoMarketJobTests.Money(s[0]) + 495, NoMarketJobTests.Money(s[1]));
+            JsonArray main = JsonNode.Parse((string)host.ReadPrefs()["TaskData"])["MainList"].AsArray();
+            Assert.Single(main, t => (int)t["id"] == 1 && (int)t["num"] == 2);
+            Assert.Single(main, t => (int)t["state"] == 3);
+        }
+    }
+
+    [Fact]
+    public void TreeTaskCompletes()
+    {
+        using (var host = new Host())
+        {
+            string[] s = NoMarketJobTests.Screens(host.Run(Host.Guide + "\nclick GameView/TreeAry3/m_lockNode/m_UnlockBtn\n"
+                + "click UnlockOrchardView/m_moneyBtn\nscreen\nclick GameView/n_taskNode/m_doneNode/m_doneBtn\nscreen"));
+            Assert.Contains("GameView/n_taskNode/m_doneNode/m_doneContnet: +510", s[0]);
+            Assert.Contains("GameView/m_moneyNum: 18050", s[0]);
+            Assert.Contains("GameView/m_moneyNum: 18560", s[1]);
+            Assert.Contains("GameView/n_taskNode/m_undoneNode/m_undoneContent: 解锁4级果树", s[1]);
+            JsonNode tree = JsonNode.Parse((string)host.ReadPrefs()["TaskData"])["UnlockTree"][0];
+            Assert.Equal(3, (int)tree["id"]);
+            Assert.Equal(3, (int)tree["state"]);
+        }
+    }
+
+    [Fact]
+    public void SpeedUpSpendsOnceAfterVideo()
+    {
+        using (var host = new Host())
+        {
+            host.Run(Host.Login, true);
+            // Tree 0 grows fruit 7 (15 minutes), planted now: one speed-up (10 minutes) leaves it growing.
+            NoMarketJobTests.Edit(host, save =>
+            {
+                save["OrchardData"]["array"][0]["fruitID"] = 7;
+                save["OrchardData"]["array"][0]["plantingTime"] = (int)save["LastSaveTime"];
+            });
+            const string open = "click GameView/TreeAry0/m_unlockNode/m_speedUpBtn\nscreen\n";
+            string[] s = NoMarketJobTests.Screens(host.Run(NoMarketJobTests.In + open
+                + "click OrchardSpeedUpView/m_speedUpBtn\nscreen\nwait 2\nscreen\n" + open, true));
+            Assert.Contains("OrchardSpeedUpView/m_count: 今日剩余:20次", s[0]);
+            // Before the video ends, nothing is spent and the tree is not sped up.
+            Assert.Contains("[OrchardSpeedUpView]", s[1]);
+            Assert.InRange(Left(s[0]) - Left(s[1]), 0, 5);
+            Assert.DoesNotContain("[OrchardSpeedUpView]", s[2]);
+            Assert.InRange(Left(s[1]) - Left(s[2]), 600, 605);
+            Assert.Contains("OrchardSpeedUpView/m_count: 今日剩余:19次", s[3]);
+            Assert.Equal(19, (int)host.Save["SpeedUpCount"]);
+        }
+    }
+
+    /// <summary>Seconds left on tree 0's fruit.</summary>
+    static int Left(string screen)
+    {
+        Match m = Regex.Match(screen, @"GameView/TreeAry0/m_unlockNode/m_progressValue: (\d+):(\d+)");
+        Assert.True(m.Success, "tree 0 is not growing");
+        return int.Parse(m.Groups[1].Value) * 60 + int.Parse(m.Groups[2].Value);
+    }
+
+    [Fact]
+    public void IngotsWithdrawAfterVideos()
+    {
+        using (var host = new Host())
+        {
+            const string draw = "click GameView/m_ingotsNode/m_ingotsBtn\nwait 0.1\nclick IngotsWithDrawView/m_ingotsNode/m_withDrawBtn\n";
+            host.Run(Host.Login, true);
+            NoMarketJobTests.Edit(host, save => save["IngotsNum"] = 60000);
+            // Eight videos reach gear 1's count; a fresh game's first day has no withdrawal left.
+            string first = host.Run(NoMarketJobTests.In + draw
+                + string.Concat(Enumerable.Repeat("click IngotsWithDrawLimitView/m_videoBtn\nwait 2\n", 8))
+                + "screen\nclick IngotsWithDrawView/m_ingotsNode/m_withDrawBtn\nscreen", true);
+            string[] s = NoMarketJobTests.Screens(first);
+            Assert.DoesNotContain("[IngotsWithDrawLimitView]", s[0]);
+            Assert.Contains("msgLabel: 提现次数不足", s[1]);
+            Assert.Contains("IngotsWithDrawView/m_ingotsNum: 60000", s[1]);
+            Assert.DoesNotContain("no such active button", first);
+            Assert.Equal(8, (int)host.Save["IngotsWithDrawVideoCount"]);
+
+            // A save from another day starts with the day's withdrawals.
+            NoMarketJobTests.Edit(host, save => save["SaveDay"] = OtherDay());
+            Assert.Contains("IngotsWithDrawView/m_ingotsNum: 57000", host.Run(NoMarketJobTests.In + draw + "screen", true));
+            Assert.Equal(57000, (int)host.Save["IngotsNum"]);
+            Assert.Equal(0, (int)host.Save["IngotsWithDrawVideoCount"]);
+        }
+    }
+}
+
+/// <summary>
+/// Gear 4 waits for Draw3, which nothing in play sets (gear 3 answers 通道繁忙), so this runs in
+/// process with the flag set in memory.
+/// </summary>
+[Collection("InProcessRules")]
+public class GearFourSlipTests
+{
+    [Fact]
+    public void Gear4ShowsSignCount()
+    {
+        GameData data = Game.Load(save =>
+        {
+            save["OrchardData"]["level"] = new JSONData(25);
+            save["SignData"]["SignCount"] = new JSONData(7);
+        });
+        data.RedBagWithDrawData.Draw1 = data.RedBagWithDrawData.Draw2 = data.RedBagWithDrawData.Draw3 = true;
+        UIWindow view = App.UIManager.showWindow(enWinID.WI_WithDrawView);
+        view.onUpdateView();
+        Game.Frames(0.1f);
+        view.transform.Find("m_gearAry/m_gear4").GetComponent<Button>().onClick.Invoke();
+        Text sign = view.transform.Find("m_conAry/m_con4/Sign/signNum").GetComponent<Text>();
+        Assert.True(sign.gameObject.activeInHierarchy);
+        Assert.Equal("当前签到7/15", sign.text);
+        Assert.False(view.transform.Find("m_conAry/m_con3").gameObject.activeSelf);
+        App.UIManager.hideWindow(enWinID.WI_WithDrawView);
+    }
+}
