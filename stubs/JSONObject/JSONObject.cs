@@ -202,7 +202,7 @@ public class JSONObject
                     {
                         sb.Append(',');
                     }
-                    WriteString(sb, m_Keys[i]);
+                    SimpleJSON.JSONNode.WriteString(sb, m_Keys[i]);
                     sb.Append(':');
                     m_Items[i].Write(sb);
                 }
@@ -221,7 +221,7 @@ public class JSONObject
                 sb.Append(']');
                 break;
             case Kind.String:
-                WriteString(sb, str);
+                SimpleJSON.JSONNode.WriteString(sb, str);
                 break;
             case Kind.Number:
                 // NaN and infinities are no JSON numbers.
@@ -234,34 +234,5 @@ public class JSONObject
                 sb.Append("null");
                 break;
         }
-    }
-
-    private static void WriteString(StringBuilder sb, string s)
-    {
-        sb.Append('"');
-        foreach (char c in s)
-        {
-            switch (c)
-            {
-                case '"': sb.Append("\\\""); break;
-                case '\\': sb.Append("\\\\"); break;
-                case '\n': sb.Append("\\n"); break;
-                case '\r': sb.Append("\\r"); break;
-                case '\t': sb.Append("\\t"); break;
-                case '\b': sb.Append("\\b"); break;
-                case '\f': sb.Append("\\f"); break;
-                default:
-                    if (c < 0x20)
-                    {
-                        sb.Append("\\u").Append(((int)c).ToString("x4", CultureInfo.InvariantCulture));
-                    }
-                    else
-                    {
-                        sb.Append(c);
-                    }
-                    break;
-            }
-        }
-        sb.Append('"');
     }
 }
