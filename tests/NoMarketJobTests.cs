@@ -218,13 +218,13 @@ public class NoMarketJobTests
             Assert.Contains("[ClickNoDoTipsView]", s[4]);
             Assert.Equal(3, (int)host.Save["ClickAwardDrawCount"]);
 
-            // Past the table: a round of tips, then tips or nothing at even odds (twelve rounds).
+            // Past the table: a round of tips, then tips or nothing at even odds (twenty rounds).
             Edit(host, save => save["ClickAwardDrawCount"] = 12);
-            s = Screens(host.Run(In + taps + "screen\n" + string.Concat(Enumerable.Repeat(taps, 12)) + "screen", true));
+            s = Screens(host.Run(In + taps + "screen\n" + string.Concat(Enumerable.Repeat(taps, 20)) + "screen", true));
             Assert.Contains("[ClickTipsView]", s[0]);
             Assert.DoesNotContain("[ClickAwardNoneView]", s[0]);
             Assert.Contains("[ClickAwardNoneView]", s[1]);
-            Assert.Equal(25, (int)host.Save["ClickAwardDrawCount"]);
+            Assert.Equal(33, (int)host.Save["ClickAwardDrawCount"]);
         }
     }
 
