@@ -1,5 +1,6 @@
-// One test per slip mended in issue 5, run through the host where play reaches it; each fails if
-// its slip comes back.
+// Tests of the slips mended in issue 5, through the host where play reaches it; each fails if its
+// slip comes back. The saved day and the tree tasks are covered by MarketJobTests' restart and task
+// node tests.
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -14,24 +15,6 @@ public class SlipTests
     static int OtherDay()
     {
         return DateTime.Now.Day == 1 ? 2 : 1;
-    }
-
-    [Fact]
-    public void SavedDayMovesOn()
-    {
-        using (var host = new Host())
-        {
-            host.Run(Host.Guide);
-            NoMarketJobTests.Edit(host, save =>
-            {
-                save["SaveDay"] = OtherDay();
-                save["EverydayTreeLevelUpCount"] = 7;
-            });
-            const string levelUp = "wait 4\nclick GameView/TreeAry0/m_unlockNode/m_moneyLevelUpBtn\nscreen";
-            Assert.Contains("GameView/n_taskNode/m_undoneNode/m_undoneContent: 升级1/10次果树", host.Run(levelUp));
-            Assert.Equal(DateTime.Now.Day, (int)host.Save["SaveDay"]);
-            Assert.Contains("GameView/n_taskNode/m_undoneNode/m_undoneContent: 升级2/10次果树", host.Run(levelUp));
-        }
     }
 
     [Fact]
@@ -60,23 +43,6 @@ public class SlipTests
             JsonArray main = JsonNode.Parse((string)host.ReadPrefs()["TaskData"])["MainList"].AsArray();
             Assert.Single(main, t => (int)t["id"] == 1 && (int)t["num"] == 2);
             Assert.Single(main, t => (int)t["state"] == 3);
-        }
-    }
-
-    [Fact]
-    public void TreeTaskCompletes()
-    {
-        using (var host = new Host())
-        {
-            string[] s = NoMarketJobTests.Screens(host.Run(Host.Guide + "\nclick GameView/TreeAry3/m_lockNode/m_UnlockBtn\n"
-                + "click UnlockOrchardView/m_moneyBtn\nscreen\nclick GameView/n_taskNode/m_doneNode/m_doneBtn\nscreen"));
-            Assert.Contains("GameView/n_taskNode/m_doneNode/m_doneContnet: +510", s[0]);
-            Assert.Contains("GameView/m_moneyNum: 18050", s[0]);
-            Assert.Contains("GameView/m_moneyNum: 18560", s[1]);
-            Assert.Contains("GameView/n_taskNode/m_undoneNode/m_undoneContent: 解锁4级果树", s[1]);
-            JsonNode tree = JsonNode.Parse((string)host.ReadPrefs()["TaskData"])["UnlockTree"][0];
-            Assert.Equal(3, (int)tree["id"]);
-            Assert.Equal(3, (int)tree["state"]);
         }
     }
 
