@@ -12,7 +12,7 @@ public class NoMarketJobTests
     public const string In = "click LoginView/m_agreeBtn\nclick LoginView/m_loginBtn\nwait 5\n";
 
     /// <summary>Changes the saved game.</summary>
-    public static void Edit(Host host, Action<JsonObject> change)
+    internal static void Edit(Host host, Action<JsonObject> change)
     {
         JsonObject save = host.Save;
         change(save);
