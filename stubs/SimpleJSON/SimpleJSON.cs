@@ -1,15 +1,16 @@
 // Replacement for the SimpleJSON plug-in (own code, written from what the game scripts call): a
-// small JSON tree. JSON.Parse reads JSON text; JSONClass is an object that keeps its keys in
-// insertion order (the int indexer reads the i-th value), JSONArray a list, JSONData a number or
-// bool, JSONString a string. ToString() of an object or array is JSON text that JSON.Parse reads
-// back; of a leaf it is the bare value. A missing key reads as a node that == null and reads as
-// 0 / false / "". Numbers are written and read in the invariant culture; AsInt truncates a
-// fraction.
+// small JSON tree. JSON.Parse reads JSON text through System.Text.Json; JSONClass is an object that
+// keeps its keys in insertion order (the int indexer reads the i-th value), JSONArray a list,
+// JSONData a number or bool, JSONString a string. ToString() of an object or array is JSON text
+// that JSON.Parse reads back; of a leaf it is the bare value. A missing key reads as a node that
+// == null and reads as 0 / false / "". Numbers are written and read in the invariant culture;
+// AsInt truncates a fraction.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
+using System.Text.Json;
 
 namespace SimpleJSON
 {
@@ -445,247 +446,43 @@ namespace SimpleJSON
 
     public static class JSON
     {
-        // Reads JSON text. Empty text gives null; text that is not JSON throws FormatException.
+        // Reads JSON text, handing the parsing on to System.Text.Json. Empty text gives null; text
+        // that is not JSON throws.
         public static JSONNode Parse(string aJSON)
         {
-            if (aJSON == null)
+            if (aJSON == null || aJSON.Trim().Length == 0)
             {
                 return null;
             }
-            Parser p = new Parser(aJSON);
-            p.SkipSpace();
-            if (p.AtEnd)
+            using (JsonDocument doc = JsonDocument.Parse(aJSON))
             {
-                return null;
+                return FromElement(doc.RootElement);
             }
-            JSONNode node = p.ReadValue();
-            p.SkipSpace();
-            if (!p.AtEnd)
-            {
-                throw p.Error("unexpected text after the value");
-            }
-            return node;
         }
 
-        private sealed class Parser
+        private static JSONNode FromElement(JsonElement e)
         {
-            private readonly string m_Text;
-            private int m_Pos;
-
-            public Parser(string text)
+            switch (e.ValueKind)
             {
-                m_Text = text;
-            }
-
-            public bool AtEnd { get { return m_Pos >= m_Text.Length; } }
-
-            public FormatException Error(string what)
-            {
-                return new FormatException("SimpleJSON: " + what + " at position " + m_Pos);
-            }
-
-            public void SkipSpace()
-            {
-                while (m_Pos < m_Text.Length)
-                {
-                    char c = m_Text[m_Pos];
-                    if (c == ' ' || c == '\t' || c == '\n' || c == '\r' || c == '\uFEFF')
+                case JsonValueKind.Object:
+                    JSONClass obj = new JSONClass();
+                    foreach (JsonProperty p in e.EnumerateObject())
                     {
-                        m_Pos++;
+                        obj.Add(p.Name, FromElement(p.Value));
                     }
-                    else
-                    {
-                        break;
-                    }
-                }
-            }
-
-            public JSONNode ReadValue()
-            {
-                SkipSpace();
-                if (AtEnd)
-                {
-                    throw Error("unexpected end of text");
-                }
-                char c = m_Text[m_Pos];
-                switch (c)
-                {
-                    case '{': return ReadObject();
-                    case '[': return ReadArray();
-                    case '"': return new JSONString(ReadString());
-                    case 't': Expect("true"); return new JSONData(true);
-                    case 'f': Expect("false"); return new JSONData(false);
-                    case 'n': Expect("null"); return new JSONNull();
-                    default:
-                        if (c == '-' || (c >= '0' && c <= '9'))
-                        {
-                            return ReadNumber();
-                        }
-                        throw Error("unexpected character '" + c + "'");
-                }
-            }
-
-            private void Expect(string word)
-            {
-                if (string.CompareOrdinal(m_Text, m_Pos, word, 0, word.Length) != 0)
-                {
-                    throw Error("expected " + word);
-                }
-                m_Pos += word.Length;
-            }
-
-            private JSONClass ReadObject()
-            {
-                JSONClass obj = new JSONClass();
-                m_Pos++; // {
-                SkipSpace();
-                if (!AtEnd && m_Text[m_Pos] == '}')
-                {
-                    m_Pos++;
                     return obj;
-                }
-                while (true)
-                {
-                    SkipSpace();
-                    if (AtEnd || m_Text[m_Pos] != '"')
+                case JsonValueKind.Array:
+                    JSONArray arr = new JSONArray();
+                    foreach (JsonElement item in e.EnumerateArray())
                     {
-                        throw Error("expected a key string");
+                        arr.Add(FromElement(item));
                     }
-                    string key = ReadString();
-                    SkipSpace();
-                    if (AtEnd || m_Text[m_Pos] != ':')
-                    {
-                        throw Error("expected ':'");
-                    }
-                    m_Pos++;
-                    obj.Add(key, ReadValue());
-                    SkipSpace();
-                    if (AtEnd)
-                    {
-                        throw Error("unterminated object");
-                    }
-                    char c = m_Text[m_Pos++];
-                    if (c == '}')
-                    {
-                        return obj;
-                    }
-                    if (c != ',')
-                    {
-                        m_Pos--;
-                        throw Error("expected ',' or '}'");
-                    }
-                }
-            }
-
-            private JSONArray ReadArray()
-            {
-                JSONArray arr = new JSONArray();
-                m_Pos++; // [
-                SkipSpace();
-                if (!AtEnd && m_Text[m_Pos] == ']')
-                {
-                    m_Pos++;
                     return arr;
-                }
-                while (true)
-                {
-                    arr.Add(ReadValue());
-                    SkipSpace();
-                    if (AtEnd)
-                    {
-                        throw Error("unterminated array");
-                    }
-                    char c = m_Text[m_Pos++];
-                    if (c == ']')
-                    {
-                        return arr;
-                    }
-                    if (c != ',')
-                    {
-                        m_Pos--;
-                        throw Error("expected ',' or ']'");
-                    }
-                }
-            }
-
-            private string ReadString()
-            {
-                m_Pos++; // opening quote
-                StringBuilder sb = new StringBuilder();
-                while (true)
-                {
-                    if (AtEnd)
-                    {
-                        throw Error("unterminated string");
-                    }
-                    char c = m_Text[m_Pos++];
-                    if (c == '"')
-                    {
-                        return sb.ToString();
-                    }
-                    if (c != '\\')
-                    {
-                        sb.Append(c);
-                        continue;
-                    }
-                    if (AtEnd)
-                    {
-                        throw Error("unterminated escape");
-                    }
-                    char e = m_Text[m_Pos++];
-                    switch (e)
-                    {
-                        case '"': sb.Append('"'); break;
-                        case '\\': sb.Append('\\'); break;
-                        case '/': sb.Append('/'); break;
-                        case 'b': sb.Append('\b'); break;
-                        case 'f': sb.Append('\f'); break;
-                        case 'n': sb.Append('\n'); break;
-                        case 'r': sb.Append('\r'); break;
-                        case 't': sb.Append('\t'); break;
-                        case 'u':
-                            int code;
-                            if (m_Pos + 4 > m_Text.Length
-                                || !int.TryParse(m_Text.Substring(m_Pos, 4), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out code))
-                            {
-                                throw Error("bad \\u escape");
-                            }
-                            sb.Append((char)code);
-                            m_Pos += 4;
-                            break;
-                        default:
-                            throw Error("bad escape '\\" + e + "'");
-                    }
-                }
-            }
-
-            private JSONData ReadNumber()
-            {
-                int start = m_Pos;
-                if (m_Text[m_Pos] == '-')
-                {
-                    m_Pos++;
-                }
-                while (m_Pos < m_Text.Length)
-                {
-                    char c = m_Text[m_Pos];
-                    if ((c >= '0' && c <= '9') || c == '.' || c == 'e' || c == 'E' || c == '+' || c == '-')
-                    {
-                        m_Pos++;
-                    }
-                    else
-                    {
-                        break;
-                    }
-                }
-                string text = m_Text.Substring(start, m_Pos - start);
-                double d;
-                if (!double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
-                {
-                    m_Pos = start;
-                    throw Error("bad number '" + text + "'");
-                }
-                return new JSONData(text, true);
+                case JsonValueKind.String: return new JSONString(e.GetString());
+                case JsonValueKind.Number: return new JSONData(e.GetRawText(), true);
+                case JsonValueKind.True: return new JSONData(true);
+                case JsonValueKind.False: return new JSONData(false);
+                default: return new JSONNull();
             }
         }
     }
