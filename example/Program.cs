@@ -1,11 +1,13 @@
 // The console host (not Unity's code): plays the Unity player's part for the game. It builds the
 // main scene and the window placeholders (Scene.cs), runs frames at 1/30 s of simulated time, and
 // reads one command a line from standard input:
-//   click PATH     a Button's onClick, or flips a Toggle (PATH: shown window's class, then names)
+//   click PATH     a Button's onClick, or flips a Toggle (PATH: shown window's class, then names),
+//                  then runs frames for 0.1 s of game time, so what it opened answers the next command
 //   wait SECONDS   runs frames for that much game time
 //   screen         prints each shown window with its active Texts, Sliders and Toggles
 //   quit           ends (so does the end of input)
-// --no-market sets GlobalConfig.isMarketAPK = false before the scene starts.
+// One frame runs before the first command and after each other command. --no-market sets
+// GlobalConfig.isMarketAPK = false before the scene starts.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -44,7 +46,7 @@ public static class Program
                 break;
             }
             Execute(line, output);
-            EngineLoop.Step(Frame);
+            Frames(line.StartsWith("click ") ? 0.1 : Frame);
         }
         output.Flush();
     }
@@ -60,11 +62,7 @@ public static class Program
                 Click(arg, output);
                 break;
             case "wait":
-                int frames = (int)Math.Round(double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture) / Frame);
-                for (int i = 0; i < frames; i++)
-                {
-                    EngineLoop.Step(Frame);
-                }
+                Frames(double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
                 break;
             case "screen":
                 PrintScreen(output);
@@ -76,6 +74,16 @@ public static class Program
                 break;
         }
         output.Flush();
+    }
+
+    // Runs frames for that much game time.
+    static void Frames(double seconds)
+    {
+        int frames = (int)Math.Round(seconds / Frame);
+        for (int i = 0; i < frames; i++)
+        {
+            EngineLoop.Step(Frame);
+        }
     }
 
     // The shown windows, layer by layer and in sibling order.

@@ -68,8 +68,8 @@ public class AdController
                 if (fullScreenCallBack != null)
                 {
                     fullScreenCallBack(jsonData);
-                    fullScreenAd.LoadFullScreenAd();
                 }
+                fullScreenAd.LoadFullScreenAd();
             }
             if (jsonData["adType"].ToString().Replace("\"","") == "reward")
             {

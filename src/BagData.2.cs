@@ -188,9 +188,13 @@ public class OrchardTreeData
         plantingTime = 0;
     }
 
+    //果子加速，种植时间提前 600 秒
     public void speedUpFruit()
     {
-        
+        if (fruitID != -1)
+        {
+            plantingTime -= 600;
+        }
     }
 
     public void unlockTree(){

@@ -41,6 +41,8 @@ public class CheatsView : UIWindow
     private void onDraw() {
         App.Music.playButtonAudio("button");
         GameData.Instance.setAdCompetence();
+        App.UIManager.getWindow(enWinID.WI_GameView).onUpdateView(null);
+        closeCallback();
     }
 
 }

@@ -799,8 +799,10 @@ public class GameData
         }
         if (num * GameConst.IngotsExchange <= m_ingotsNum)
         {
-            // The setter saves, and useIngots saves again after spending.
+            // The video count's setter saves; useIngots saves again after spending, the day's
+            // withdrawal count with it.
             IngotsWithDrawVideoCount = 0;
+            WithDrawCount++;
             useIngots(Mathf.FloorToInt((float)num * GameConst.IngotsExchange));
             return true;
         }

@@ -320,6 +320,7 @@ public class TreeItem : MonoBehaviour
     //果园加速
     private void onOrchardSpeedUp(object eventParams = null)
     {
+        m_treeData.speedUpFruit();
         m_plantingTime -= 600f;
     }
 

@@ -250,7 +250,7 @@ public class WithDrawView : UIWindow
     {
         if (m_redbagSelectCount == 1)
         {
-            if (GameData.Instance.OrchardLevel == 2)
+            if (GameData.Instance.OrchardLevel >= 2)
             {
                 if (GameData.Instance.onWithDraw(1))
                 {
@@ -268,7 +268,7 @@ public class WithDrawView : UIWindow
         }
         else if (m_redbagSelectCount == 2)
         {
-            if (GameData.Instance.OrchardLevel == 5)
+            if (GameData.Instance.OrchardLevel >= 5)
             {
                 if (GameData.Instance.RedBagWithDrawData.Draw1Time != DateTime.Now.Day)
                 {

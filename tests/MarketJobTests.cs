@@ -233,26 +233,28 @@ public class MarketJobTests
             Assert.Contains("[WithDrawRecordView]", s[5]);
             Assert.False((bool)host.Save["RedBagWithDrawData"]["Draw1"]);
 
-            // Orchard level 2: gear 1 is withdrawn, greyed (its count tip hidden) and gear 2 selected.
+            // Orchard level 3 (past gear 1's 2): gear 1 is withdrawn, greyed (its count tip hidden)
+            // and gear 2 selected, which still refuses below level 5.
             JsonObject save = host.Save;
-            save["OrchardData"]["level"] = 2;
+            save["OrchardData"]["level"] = 3;
             host.Save = save;
             s = Screens(host, "wait 4\n" + Head + "\nscreen\n" + Draw + "\nscreen\nclick WithDrawView/m_gearAry/m_gear1\nscreen\n" + Draw + "\nscreen");
-            Assert.Equal("2/2", Get(s[0], "WithDrawView/m_conAry/m_con1/Slider/Text"));
+            Assert.Equal("3/2", Get(s[0], "WithDrawView/m_conAry/m_con1/Slider/Text"));
             Assert.Equal("1.00", Get(s[0], "WithDrawView/m_conAry/m_con1/Slider"));
             Assert.DoesNotContain("m_gear1/countTip", s[1]);
             Assert.Contains("m_gear2/countTip", s[1]);
             Assert.DoesNotContain("m_con1/", s[1]);
-            Assert.Equal("2/5", Get(s[1], "WithDrawView/m_conAry/m_con2/Slider/Text"));
-            Assert.Equal("0.40", Get(s[1], "WithDrawView/m_conAry/m_con2/Slider"));
+            Assert.Equal("3/5", Get(s[1], "WithDrawView/m_conAry/m_con2/Slider/Text"));
+            Assert.Equal("0.60", Get(s[1], "WithDrawView/m_conAry/m_con2/Slider"));
             Assert.Equal("该金额已经提现", LastTip(s[2]));
             Assert.Equal("条件不足,无法提现", LastTip(s[3]));
             save = host.Save;
             Assert.True((bool)save["RedBagWithDrawData"]["Draw1"]);
             Assert.Equal(DateTime.Now.Day, (int)save["RedBagWithDrawData"]["Draw1Time"]);
 
-            // Level 5: gear 2 waits for the next day after gear 1, then is withdrawn and gear 3 shows.
-            save["OrchardData"]["level"] = 5;
+            // Level 6 (past gear 2's 5): gear 2 waits for the next day after gear 1, then is withdrawn
+            // and gear 3 shows.
+            save["OrchardData"]["level"] = 6;
             host.Save = save;
             s = Screens(host, "wait 4\n" + Head + "\n" + Draw + "\nscreen");
             Assert.Equal("请于次日提现", LastTip(s[0]));
@@ -260,8 +262,8 @@ public class MarketJobTests
             save["RedBagWithDrawData"]["Draw1Time"] = OtherDay;
             host.Save = save;
             s = Screens(host, "wait 4\n" + Head + "\n" + Draw + "\nscreen");
-            Assert.Equal("5/20", Get(s[0], "WithDrawView/m_conAry/m_con3/Slider/Text"));
-            Assert.Equal("0.25", Get(s[0], "WithDrawView/m_conAry/m_con3/Slider"));
+            Assert.Equal("6/20", Get(s[0], "WithDrawView/m_conAry/m_con3/Slider/Text"));
+            Assert.Equal("0.30", Get(s[0], "WithDrawView/m_conAry/m_con3/Slider"));
             Assert.True((bool)host.Save["RedBagWithDrawData"]["Draw2"]);
         }
     }
@@ -351,7 +353,7 @@ public class MarketJobTests
                 + "click GameView/TreeAry1/m_unlockNode/m_speedUpBtn\nclick OrchardSpeedUpView/m_speedUpBtn\nscreen\nclick OrchardSpeedUpView/Close\n"
                 + "click GameView/TreeAry3/m_lockNode/m_UnlockBtn\nclick UnlockOrchardView/m_moneyBtn\nscreen\n"
                 + "click UnlockOrchardView/m_videoBtn\nscreen\nclick UnlockOrchardView/Close\n"
-                + "click GameView/TreeAry0/m_unlockNode/m_addFruitBtn\nwait 0.1\nclick PlantTerrView/m_listView/content/item_1/m_unlockBtn\n"
+                + "click GameView/TreeAry0/m_unlockNode/m_addFruitBtn\nclick PlantTerrView/m_listView/content/item_1/m_unlockBtn\n"
                 + "click UnlockTreeView/m_moneyBtn\nscreen\nclick UnlockTreeView/m_videoBtn\nscreen\n"
                 + "click GameView/m_turnBtn\nclick GameView/m_TaskBtn\nclick GameView/m_popRedBagBtn\nclick GameView/m_onlineAwardBtn\n"
                 + "click GameView/m_cheatsBtn\nclick GameView/m_redBagNode/m_drawBtn", false);

@@ -233,8 +233,13 @@ public class NoMarketJobTests
     {
         using (var host = new Host())
         {
-            string drawn = host.Run(Host.Login + "\nclick GameView/m_cheatsBtn\nclick CheatsView/m_drawBtn\nscreen", true);
+            // One draw pays once, closes the window and hides the button at once.
+            string drawn = host.Run(Host.Login + "\nclick GameView/m_cheatsBtn\nclick CheatsView/m_drawBtn\nscreen\n"
+                + "click CheatsView/m_drawBtn\nclick GameView/m_cheatsBtn", true);
             Assert.Contains("GameView/m_ingotsNode/m_ingotsNum: 120\n", drawn);
+            Assert.DoesNotContain("[CheatsView]", drawn);
+            Assert.Contains("no such active button: CheatsView/m_drawBtn\nno such active button: GameView/m_cheatsBtn", drawn);
+            Assert.Equal(120, (int)host.Save["IngotsNum"]);
             Assert.True((bool)host.Save["AdCompetence"]);
             // Loaded with the save: GameView refreshes with the flag set and hides the button.
             string again = host.Run(In + "screen\nclick GameView/m_cheatsBtn", true);
@@ -270,13 +275,15 @@ public class NoMarketJobTests
         using (var host = new Host())
         {
             // The guide's award window stays open 4 s (its interstitial and that one's native ad),
-            // then closes (another interstitial and native ad); then the red-bag node's button.
+            // then closes (another interstitial and native ad); then the red-bag node's button,
+            // twice: each opening of the withdraw screen shows a full-screen ad.
+            string open = "click GameView/m_redBagNode/m_drawBtn\nwait 2\nscreen\n";
             string output = host.Run(Host.Login.Replace("click AwardView/m_drawBtn", "wait 4\nclick AwardView/m_drawBtn") + "\nwait 4\n"
-                + "click GameView/m_redBagNode/m_drawBtn\nwait 2\nscreen", true);
-            Assert.Contains("[WithDrawView]", output);
+                + open + "click WithDrawView/Close\n" + open, true);
+            Assert.Equal(2, Count(output, "[WithDrawView]"));
             string log = host.Errors;
-            Assert.Contains("Developer callback onFullVideoAdShow", log);
-            Assert.Contains("Developer callback onFullVideoAdClose", log);
+            Assert.Equal(2, Count(log, "Developer callback onFullVideoAdShow"));
+            Assert.Equal(2, Count(log, "Developer callback onFullVideoAdClose"));
             Assert.Equal(2, Count(log, "Developer callback onInterstitialAdShow"));
             Assert.Equal(2, Count(log, "Developer callback onInterstitialAdClose"));
             Assert.Equal(2, Count(log, "信息流展示成功"));

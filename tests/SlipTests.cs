@@ -1,6 +1,7 @@
-// Tests of the slips mended in issue 5, through the host where play reaches it; each fails if its
-// slip comes back. The saved day and the tree tasks are covered by MarketJobTests' restart and task
-// node tests.
+// Tests of the slips mended in issues 5 and 9, through the host where play reaches it; each fails if
+// its slip comes back. The saved day and the tree tasks are covered by MarketJobTests' restart and
+// task node tests, the red-bag gears by its withdraw test, the cheats award and the full-screen ad
+// by NoMarketJobTests.
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -69,6 +70,8 @@ public class SlipTests
             Assert.InRange(Left(s[1]) - Left(s[2]), 600, 605);
             Assert.Contains("OrchardSpeedUpView/m_count: 今日剩余:19次", s[3]);
             Assert.Equal(19, (int)host.Save["SpeedUpCount"]);
+            // The speed-up is saved: after a restart the countdown goes on from where it left it.
+            Assert.InRange(Left(s[2]) - Left(NoMarketJobTests.Screens(host.Run(NoMarketJobTests.In + "screen", true))[0]), 0, 30);
         }
     }
 
@@ -99,11 +102,26 @@ public class SlipTests
             Assert.DoesNotContain("no such active button", first);
             Assert.Equal(8, (int)host.Save["IngotsWithDrawVideoCount"]);
 
-            // A save from another day starts with the day's withdrawals.
+            // A save from another day starts with the day's withdrawals, each counted; the fourth
+            // of the day is refused and spends nothing.
             NoMarketJobTests.Edit(host, save => save["SaveDay"] = OtherDay());
-            Assert.Contains("IngotsWithDrawView/m_ingotsNum: 57000", host.Run(NoMarketJobTests.In + draw + "screen", true));
-            Assert.Equal(57000, (int)host.Save["IngotsNum"]);
-            Assert.Equal(0, (int)host.Save["IngotsWithDrawVideoCount"]);
+            string videos = string.Concat(Enumerable.Repeat("click IngotsWithDrawLimitView/m_videoBtn\nwait 2\n", 8));
+            s = NoMarketJobTests.Screens(host.Run(NoMarketJobTests.In + draw + "screen\n"
+                + "click IngotsWithDrawView/m_ingotsNode/m_withDrawBtn\n" + videos + "click IngotsWithDrawView/m_ingotsNode/m_withDrawBtn\n"
+                + "click IngotsWithDrawView/m_ingotsNode/m_withDrawBtn\n" + videos + "click IngotsWithDrawView/m_ingotsNode/m_withDrawBtn\n"
+                + "screen\nclick IngotsWithDrawView/m_ingotsNode/m_withDrawBtn\nscreen", true));
+            Assert.Contains("IngotsWithDrawView/m_ingotsNum: 57000", s[0]);
+            Assert.Contains("IngotsWithDrawView/m_ingotsNum: 51000", s[1]);
+            Assert.DoesNotContain("已达今日提现次数上限", s[1]);
+            Assert.Contains("msgLabel: 已达今日提现次数上限", s[2]);
+            Assert.Contains("IngotsWithDrawView/m_ingotsNum: 51000", s[2]);
+            Assert.Equal(3, (int)host.Save["WithDrawCount"]);
+            Assert.Equal(51000, (int)host.Save["IngotsNum"]);
+
+            // Another day starts the count again from 0.
+            NoMarketJobTests.Edit(host, save => { save["SaveDay"] = OtherDay(); save["IngotsWithDrawVideoCount"] = 8; });
+            Assert.Contains("IngotsWithDrawView/m_ingotsNum: 48000", host.Run(NoMarketJobTests.In + draw + "screen", true));
+            Assert.Equal(1, (int)host.Save["WithDrawCount"]);
         }
     }
 }
