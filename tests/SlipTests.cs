@@ -89,11 +89,12 @@ public class SlipTests
         using (var host = new Host())
         {
             const string draw = "click GameView/m_ingotsNode/m_ingotsBtn\nwait 0.1\nclick IngotsWithDrawView/m_ingotsNode/m_withDrawBtn\n";
+            string videos = string.Concat(Enumerable.Repeat("click IngotsWithDrawLimitView/m_videoBtn\nwait 2\n", 8));
             host.Run(Host.Login, true);
             NoMarketJobTests.Edit(host, save => save["IngotsNum"] = 60000);
             // Eight videos reach gear 1's count; a fresh game's first day has no withdrawal left.
             string first = host.Run(NoMarketJobTests.In + draw
-                + string.Concat(Enumerable.Repeat("click IngotsWithDrawLimitView/m_videoBtn\nwait 2\n", 8))
+                + videos
                 + "screen\nclick IngotsWithDrawView/m_ingotsNode/m_withDrawBtn\nscreen", true);
             string[] s = NoMarketJobTests.Screens(first);
             Assert.DoesNotContain("[IngotsWithDrawLimitView]", s[0]);
@@ -105,7 +106,6 @@ public class SlipTests
             // A save from another day starts with the day's withdrawals, each counted; the fourth
             // of the day is refused and spends nothing.
             NoMarketJobTests.Edit(host, save => save["SaveDay"] = OtherDay());
-            string videos = string.Concat(Enumerable.Repeat("click IngotsWithDrawLimitView/m_videoBtn\nwait 2\n", 8));
             s = NoMarketJobTests.Screens(host.Run(NoMarketJobTests.In + draw + "screen\n"
                 + "click IngotsWithDrawView/m_ingotsNode/m_withDrawBtn\n" + videos + "click IngotsWithDrawView/m_ingotsNode/m_withDrawBtn\n"
                 + "click IngotsWithDrawView/m_ingotsNode/m_withDrawBtn\n" + videos + "click IngotsWithDrawView/m_ingotsNode/m_withDrawBtn\n"
