@@ -35,6 +35,11 @@ public class AwardView : UIWindow
         m_drawBtn.onClick.AddListener(onDrawAward);
     }
 
+    private void OnDestroy()
+    {
+        App.UIManager.off(EventConst.INTER_AD_CLOSE, onInterADClose);
+    }
+
     // Use this for initialization
     void Start()
     {

@@ -38,7 +38,7 @@ public class ClickDrawNode : MonoBehaviour
 
         m_clickBtn.onClick.AddListener(onClickBtnClick);
 
-        gameObject.SetActive(!GlobalConfig.isMarketAPK);
+        gameObject.SetActive(GameConst.ServerClickAwardState && !GlobalConfig.isMarketAPK);
         m_clickBtnProgress.value = 0;
     }
 
@@ -56,6 +56,7 @@ public class ClickDrawNode : MonoBehaviour
         {
             return;
         }
+        m_clickState = false;
         App.Music.playButtonAudio("cancel");
 		//按钮拉弹效果（先放大后返回原始大小）
   		DOTween.Sequence().Append(m_clickBtn.transform.DOScale(new Vector3(1.1f,1.1f,1.1f), 0.15f)).PrependInterval(0.1f).Append(m_clickBtn.transform.DOScale(new Vector3(1,1,1), 0.15f));
@@ -94,7 +95,7 @@ public class ClickDrawNode : MonoBehaviour
                 else if(m_clickData.type == "award")
                 {
                     //显示红包弹框
-                    App.UIManager.showWindow(enWinID.WI_ClickAwardView).onUpdateView(30);
+                    App.UIManager.showWindow(enWinID.WI_ClickAwardView).onUpdateView(m_clickData.awrad);
                 }
                 else if (m_clickData.type == "nodo")
                 {

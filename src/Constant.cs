@@ -373,7 +373,7 @@ public static class Constant
 	{
 		int f = (int)Math.Pow(10, digits);
 		double m = Math.Floor(num * f) / f;
-		return string.Format("{0:F}", m);
+		return m.ToString("F" + digits);
 	}
 
 	/// <summary> 时间戳转换成时间类型 </summary>

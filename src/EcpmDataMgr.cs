@@ -31,6 +31,7 @@ public class EcpmDataMgr : MonoBehaviour
         else {
             Debug.Log("激励视屏分级策略没有配置");
         }
+        www.Dispose();
 
 
         www = new WWW("http://config.example/apk/instl.json");
@@ -42,6 +43,7 @@ public class EcpmDataMgr : MonoBehaviour
         else {
             Debug.Log("插屏分级策略没有配置");
         }
+        www.Dispose();
 
         www = new WWW("http://config.example/apk/flow.json");
         yield return www;
@@ -52,6 +54,7 @@ public class EcpmDataMgr : MonoBehaviour
         else {
             Debug.Log("信息流分级策略没有配置");
         }
+        www.Dispose();
 
 
 

@@ -137,7 +137,7 @@ public class EcpmGroupBase{
         else {
             if (Constant.IsDiffDate(Constant.GetTimeStamp(true), time)) {
                 //重置对应的请求次数
-                resetRequestNum();
+                SharedPreUtils.GetInstance().putInt(REQUEST_NUM_KEY_PREFIX + "_" + getAdType(), 0);
                 SharedPreUtils.GetInstance().putstring(key, Constant.GetTimeStamp(true).ToString());
                 return true;
             }
@@ -216,6 +216,11 @@ public class EcpmGroupBase{
     private Level getLevelData(int level)
     {
         int temp_level = level;
+        //没有命中分级，默认策略最低级广告
+        if (temp_level <= 0)
+        {
+            temp_level = 1;
+        }
         if (level >= this.data.levels.Count)
         {
             temp_level = this.data.levels.Count;
@@ -381,6 +386,11 @@ public class EcpmGroupBase{
     /// <param name="last_group_name">Last ecpm group name.</param>
     public int nextEcpmGroupNameForTime(int level, long last_time, int last_group_name)
     {
+        //没有命中分级，默认策略最低级广告
+        if (level <= 0)
+        {
+            level = 1;
+        }
         data = getData();
         if (data != null)
         {

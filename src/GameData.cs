@@ -152,8 +152,7 @@ public class GameData
         }
         set
         {
-            // Adds one on every assignment, whatever value is given, then saves.
-            m_speedUpCount++;
+            m_speedUpCount = value;
             saveGameData();
         }
     }
@@ -602,9 +601,8 @@ public class GameData
 
     public bool useFruit(int fruitID, int num)
     {
-        // Succeeds only when the stock is strictly greater than num, e.g. 5 in stock allows using
-        // 4 but not 5.
-        if (BagData[fruitID - 1].Number > num)
+        // Succeeds when the stock covers num, e.g. 5 in stock allows using 5 but not 6.
+        if (BagData[fruitID - 1].Number >= num)
         {
             BagData[fruitID - 1].use(num);
 
@@ -799,10 +797,11 @@ public class GameData
         }
         if (num * GameConst.IngotsExchange <= m_ingotsNum)
         {
-            // The video count's setter saves; useIngots saves again after spending, the day's
-            // withdrawal count with it.
+            // The video count's setter saves; useIngots saves again after spending, with the day's
+            // withdrawal count raised and the withdrawals left lowered.
             IngotsWithDrawVideoCount = 0;
             WithDrawCount++;
+            m_IngotsWithDrawCount--;
             useIngots(Mathf.FloorToInt((float)num * GameConst.IngotsExchange));
             return true;
         }
@@ -823,7 +822,7 @@ public class GameData
         for (int i = 0; i < awardData.Count; i++)
         {
             ClickDataItem dataItem = new ClickDataItem();
-            string view = awardData[i]["view"].ToString();
+            string view = awardData[i]["view"];
             // A random row becomes award or none with even odds, decided by whether the draw is
             // below 500.
             if (view == "randon")

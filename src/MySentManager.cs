@@ -39,8 +39,10 @@ public class MySentManager : MonoBehaviour
         }
         
         //android-sdk异步调用方式
-        AndroidJavaClass ajc = new AndroidJavaClass("com.teldalin.game.wpdsl.UnityBridge");
-        ajc.CallStatic("postMessage", obj.ToString());
+        using (AndroidJavaClass ajc = new AndroidJavaClass("com.teldalin.game.wpdsl.UnityBridge"))
+        {
+            ajc.CallStatic("postMessage", obj.ToString());
+        }
     }
 
     /// <summary>

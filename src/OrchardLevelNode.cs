@@ -26,6 +26,12 @@ public class OrchardLevelNode : MonoBehaviour
         m_orchardLevelBtn.onClick.AddListener(onOpenOrchardLevelView);
     }
 
+    private void OnDestroy()
+    {
+        App.UIManager.off(EventConst.ORCHARD_TREE_LEVELUP, onUpdateNode);
+        App.UIManager.off(EventConst.UPDATE_BAGITEM, onUpdateNode);
+    }
+
     // Update is called once per frame
     void Update()
     {

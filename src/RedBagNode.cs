@@ -23,6 +23,11 @@ public class RedBagNode : MonoBehaviour
         onInitPlatfrom();
     }
 
+    private void OnDestroy()
+    {
+        App.UIManager.off(EventConst.UPDATE_REDBAG, onUpdateRedNum);
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -75,7 +75,11 @@ public class RewardAd : AdLoaderBase, IPlatfromFeed{
                 }
             }
             ADManager.GetInstance().ChangeUUID();
-            ADManager.GetInstance().SetSoltId(checkAdStatus().network_placement_id);
+            ATCallbackInfo adStatus = checkAdStatus();
+            if (adStatus != null)
+            {
+                ADManager.GetInstance().SetSoltId(adStatus.network_placement_id);
+            }
 
             ATRewardedVideo.Instance.showAd("YOUR_REWARD_PLACEMENT_ID");
         }

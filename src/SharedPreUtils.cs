@@ -30,7 +30,7 @@ public class SharedPreUtils {
 	}
 
 	public bool getBool(string key, bool value){
-		return Convert.ToBoolean(PlayerPrefs.GetInt (key));
+		return Convert.ToBoolean(PlayerPrefs.GetInt (key, value ? 1 : 0));
 	}
 
 	public void remove(string key){

@@ -122,7 +122,7 @@ public class TurnView : UIWindow
 
     private void onTurn()
     {
-        m_turn.transform.localRotation = new Quaternion(0, 0, 0, 0);
+        m_turn.transform.localRotation = Quaternion.identity;
         var item = turnTableItemList[selectCount];
         var angle = UnityEngine.Random.Range(item.downValue, item.topValue);
 
@@ -131,7 +131,7 @@ public class TurnView : UIWindow
             angle -= 360;
             m_turn.transform.DORotate(new Vector3(0, 0, angle), Mathf.Abs(angle) / 360, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetAutoKill().OnKill(() =>
             {
-                m_turn.transform.DORotate(new Vector3(0, 0, m_turn.transform.localEulerAngles.z - 360), 2, RotateMode.LocalAxisAdd).SetEase(Ease.OutBack).SetAutoKill().OnKill(() =>
+                m_turn.transform.DORotate(new Vector3(0, 0, -360), 2, RotateMode.LocalAxisAdd).SetEase(Ease.OutBack).SetAutoKill().OnKill(() =>
                 {
                     onDrawAward();
                 });

@@ -71,7 +71,7 @@ public class UIRevolve : UIWindow
             for (int i = 0; i < loop; i++)
             {
                 m_TxtMsg.rectTransform.localPosition = new Vector3(beginX, pos.y, pos.z);
-                m_TxtMsg.rectTransform.DOLocalMoveX(-distance, duration).SetEase(Ease.Linear);
+                m_TxtMsg.rectTransform.DOLocalMoveX(beginX - distance, duration).SetEase(Ease.Linear);
                 yield return new WaitForSeconds(duration);
             }
             yield return null;

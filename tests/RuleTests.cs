@@ -242,6 +242,7 @@ public class GameDataRuleTests
         Assert.True(data.onIngotsWithDraw(0.3f));
         Assert.Equal(1000f, Game.Stored()["IngotsNum"].AsFloat);
         Assert.Equal(0, Game.Stored()["IngotsWithDrawVideoCount"].AsInt);
+        Assert.Equal(GameConst.IngotsWithDrawCount - 1, Game.Stored()["IngotsWithDrawCount"].AsInt);
     }
 
     static GameData SignGame(int level, int count, int time)
@@ -494,6 +495,37 @@ public class FrameworkRuleTests
     }
 
     [Fact]
+    public void LimitIntegerDrawsEachIntegerOfTheRangeAlike()
+    {
+        int[] counts = new int[3];
+        for (int i = 0; i < 3000; i++)
+        {
+            counts[App.RandomUtils.limitInteger(0, 2)]++;
+        }
+        // About 1000 each; rounding a draw gave the two ends about 750.
+        Assert.All(counts, c => Assert.InRange(c, 880, 1120));
+    }
+
+    [Fact]
+    public void RemoteTablesStillCompleteTheInit()
+    {
+        GlobalTable table = (GlobalTable)Activator.CreateInstance(typeof(GlobalTable), true);
+        int done = 0;
+        table.checkInit(() => done++);
+        GlobalConfig.isRemoteJson = true;
+        try
+        {
+            table.initGameTable();
+        }
+        finally
+        {
+            GlobalConfig.isRemoteJson = false;
+        }
+        Assert.Equal(1, done);
+        Assert.NotNull(table.getTable("StaticFruit"));
+    }
+
+    [Fact]
     public void NativeRepliesReachTheirHandlerOnce()
     {
         MySentManager sent = MySentManager.Instance;
@@ -580,5 +612,56 @@ public class FrameworkRuleTests
         ui.removeTips();
         Assert.Empty(Game.Tips.m_WaitingMsgList);
         Assert.False(item.gameObject.activeSelf);
+    }
+}
+
+/// <summary>Views run in process on the no-market build's paths, restored to the market build after.</summary>
+[Collection("InProcessRules")]
+public class ViewRuleTests
+{
+    [Fact]
+    public void TheWheelStopsInTheSectorItDrew()
+    {
+        Game.Load();
+        GlobalConfig.isMarketAPK = false;
+        UIWindow wheel = App.UIManager.showWindow(enWinID.WI_TurnView);
+        try
+        {
+            Game.Frames(0.1f);
+            for (int i = 0; i < 10; i++)
+            {
+                wheel.transform.Find("m_startTurnBtn").GetComponent<Button>().onClick.Invoke();
+                Game.Frames(6);
+                // The stand-in's eCPM (40) draws the first sector, 30 to 90 degrees.
+                Assert.InRange(wheel.transform.Find("m_turn").localEulerAngles.z, 29.9f, 90.1f);
+                App.UIManager.hideWindow(enWinID.WI_AwardView);
+            }
+        }
+        finally
+        {
+            GlobalConfig.isMarketAPK = true;
+            App.UIManager.hideWindow(enWinID.WI_TurnView);
+        }
+    }
+
+    [Fact]
+    public void TheClickDrawNodeStaysHiddenWhenTheServerTurnsItOff()
+    {
+        GameObject node = App.UIManager.getShowWindow(enWinID.WI_GameView).transform.Find("ClickDrawNode").gameObject;
+        GameObject copy = UnityEngine.Object.Instantiate(node);
+        GlobalConfig.isMarketAPK = false;
+        GameConst.ServerClickAwardState = false;
+        try
+        {
+            copy.SetActive(true);
+            Game.Frames(0.1f);
+            Assert.False(copy.activeSelf);
+        }
+        finally
+        {
+            GlobalConfig.isMarketAPK = true;
+            GameConst.ServerClickAwardState = true;
+            UnityEngine.Object.Destroy(copy);
+        }
     }
 }

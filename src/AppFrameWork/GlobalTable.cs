@@ -63,6 +63,8 @@ namespace AppFrameWork
 					},
 					( cb2 ) => {
 						var textJson = jsonfiles[count];
+						count++;
+						cb2( false );
 					},
 					( error ) => {
 						if( error == true ) {

@@ -31,7 +31,7 @@ public class RandomUtils
 
         for (int i = 0; i < m_nSeedMax; i++)
         {
-            int nRandom = Random.Range(0, m_nSeedMax - 1);
+            int nRandom = Random.Range(0, m_nSeedMax);
             int a = m_aryRandomSeed[nRandom];
             m_aryRandomSeed[nRandom] = m_aryRandomSeed[i];
             m_aryRandomSeed[i] = a;
@@ -54,7 +54,7 @@ public class RandomUtils
         }
 
         float rangeValue = end - from; 
-        int nRandom = Random.Range(0, m_nSeedMax-1);
+        int nRandom = Random.Range(0, m_nSeedMax);
         int a = m_aryRandomSeed[nRandom];
         m_aryRandomSeed[nRandom] = m_aryRandomSeed[0];
         m_aryRandomSeed[0] = a;
@@ -69,7 +69,8 @@ public class RandomUtils
     /// <returns></returns>
 	public int limitInteger(int from, int end)
     { 
-        return Mathf.RoundToInt(limit(from, end));
+        // limit 取 [from, end+1) 内的数，向下取整后 from 到 end 每个整数机会相同
+        return Mathf.FloorToInt(limit(from, end + 1));
     }
 
     public List<T> randomArray<T>(List<T> array, int maxNum = 1)

@@ -243,7 +243,7 @@ namespace AppFrameWork {
 				if( debug ) {
 					GameUtility.Log( obj.name );
 				}
-				m_audioClips.Add( obj.name, obj );
+				m_audioClips[obj.name] = obj;
 			}
 		}
 
@@ -318,8 +318,8 @@ namespace AppFrameWork {
 		//加载图片
 		public Texture LoadTexture( string path, string name )
 		{
-			if( m_textures.ContainsKey( name ) == true ) {
-				return m_textures[name];
+			if( m_textures.ContainsKey( path + "/" + name ) == true ) {
+				return m_textures[path + "/" + name];
 			}
 
 			Texture temp = Resources.Load( path + "/" + name ) as Texture;
@@ -327,7 +327,7 @@ namespace AppFrameWork {
 				Debug.LogError( "Error : Load Texture is Error PathName=>" + path + "/" + name );
 				return null;
 			}
-			m_textures.Add( name, temp );
+			m_textures.Add( path + "/" + name, temp );
 
 			return temp;
 		}
@@ -335,8 +335,8 @@ namespace AppFrameWork {
 		//加载材质
 		public Material LoadMaterial( string path, string name )
 		{
-			if( m_materials.ContainsKey( name ) == true ) {
-				return m_materials[name];
+			if( m_materials.ContainsKey( path + "/" + name ) == true ) {
+				return m_materials[path + "/" + name];
 			}
 
 			Material temp = Resources.Load( path + "/" + name ) as Material;
@@ -344,7 +344,7 @@ namespace AppFrameWork {
 				Debug.LogError( "Error : Load Material is Error PathName=>" + path + "/" + name );
 				return null;
 			}
-			m_materials.Add( name, temp );
+			m_materials.Add( path + "/" + name, temp );
 
 			return temp;
 		}

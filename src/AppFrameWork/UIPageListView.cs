@@ -30,7 +30,8 @@ namespace AppFrameWork
 			float viewWidth = m_objectListData.Count * viewRect.rect.width;
 			m_ScrollView.content.sizeDelta = new Vector2 (viewWidth, m_ScrollView.content.sizeDelta.y);
 
-			float scrollRectWidth = m_ScrollView.content.rect.width - viewRect.rect.width;
+			// 只有一页时内容不比视图宽，按一页的宽度算，免得除以零
+			float scrollRectWidth = Mathf.Max(m_ScrollView.content.rect.width - viewRect.rect.width, viewRect.rect.width);
 			m_fPageWith = viewRect.rect.width / scrollRectWidth;
 			m_posList.Clear();
 			for (int i = 0; i < m_objectListData.Count; i++) {

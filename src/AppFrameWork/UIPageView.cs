@@ -36,7 +36,8 @@ namespace AppFrameWork
                 float viewWidth = m_ScrollView.content.childCount * viewRect.width;
                 m_ScrollView.content.sizeDelta = new Vector2(viewWidth, 0);
 
-                float scrollRectWidth = m_ScrollView.content.rect.width - viewRect.width;
+                // 只有一页时内容不比视图宽，按一页的宽度算，免得除以零
+                float scrollRectWidth = Mathf.Max(m_ScrollView.content.rect.width - viewRect.width, viewRect.width);
                 m_fPageWith = viewRect.width / scrollRectWidth;
                 for (int i = 0; i < m_ScrollView.content.childCount; i++)
                 {
@@ -96,7 +97,7 @@ namespace AppFrameWork
                 ++pageNumInt;
             }
 
-            int startX = m_currentPageIndex+pageNumInt*dragPageNum;
+            int startX = Mathf.Max(Mathf.Min(m_currentPageIndex+pageNumInt*dragPageNum, m_posList.Count - 1), 0);
 
             setPageIndex(startX);
             m_targethorizontal = m_posList[startX];
@@ -126,7 +127,8 @@ namespace AppFrameWork
 
         public int getPagesCount()
         {
-            return m_ScrollView.content.childCount;
+            // 回收到池里的页仍是 content 的子节点，只数在用的页
+            return m_posList.Count;
         }
 
         public BaseItem getPages(int index)

@@ -9,7 +9,7 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public class AndroidJavaClass
+    public class AndroidJavaClass : IDisposable
     {
         readonly string className;
 
@@ -31,6 +31,11 @@ namespace UnityEngine
                 { "data", new Dictionary<string, object>() },
             });
             EngineLoop.Schedule(0f, () => UnitySendMessage("MySentManager", "OnMessageReceive", reply));
+        }
+
+        // The stand-in holds no Java reference, so there is nothing to release.
+        public void Dispose()
+        {
         }
 
         static void UnitySendMessage(string objectName, string methodName, string message)

@@ -122,6 +122,8 @@ namespace UnityEngine
             this.w = w;
         }
 
+        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+
         // Rotation by z degrees about Z, then x about X, then y about Y (Unity's order).
         public static Quaternion Euler(float x, float y, float z)
         {

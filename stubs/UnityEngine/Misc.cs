@@ -42,6 +42,11 @@ namespace UnityEngine
 
         /// <summary>null unless the request failed.</summary>
         public string error => m_Done ? m_Error : null;
+
+        // The stand-in's request holds nothing once done (the HttpClient is shared).
+        public void Dispose()
+        {
+        }
     }
 
     public class AsyncOperation : YieldInstruction
