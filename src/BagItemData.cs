@@ -117,7 +117,7 @@ public class OrchardTreeData
 {
     public int ItemID; //果园树开放等级
     public int level = 1; //果园树等级
-    public bool unlock = true;//树是否解锁
+    public bool locked = true;//树是否上锁
     public int fruitID = 1;//当前的果实种类   果树一旦解锁，即种下第一个种子，随机产出一个果实
     public int plantingTime;     //种树时间戳 == 倒计时
     public bool UnlockAward;//成就种子是否领取
@@ -134,7 +134,7 @@ public class OrchardTreeData
         // saved tree JSON must use exactly these names.
         ItemID = data["itemID"].AsInt;
         this.level = data["level"].AsInt;
-        this.unlock = data["unlock"].AsBool;
+        this.locked = data["unlock"].AsBool;
         this.fruitID = data["fruitID"].AsInt;
         this.plantingTime = data["plantingTime"].AsInt;
         this.UnlockAward = data["UnlockAward"].AsBool;
@@ -146,7 +146,7 @@ public class OrchardTreeData
         JSONClass pdata = new JSONClass();
         pdata["itemID"] = new JSONData(this.ItemID);
         pdata["level"] = new JSONData(this.level);
-        pdata["unlock"] = new JSONData(this.unlock);
+        pdata["unlock"] = new JSONData(this.locked);
         pdata["fruitID"] = new JSONData(this.fruitID);
         pdata["plantingTime"] = new JSONData(this.plantingTime);
         pdata["UnlockAward"] = new JSONData(this.UnlockAward);
@@ -157,9 +157,9 @@ public class OrchardTreeData
     //树解锁升级
     public void onUnlockTree()
     {
-        // A false unlock flag is what marks a tree as open. The tree also gains a level here, so
+        // A false locked flag is what marks a tree as open. The tree also gains a level here, so
         // ORCHARD_TREE_LEVELUP is raised before UPDATE_TREEARY.
-        unlock = false;
+        locked = false;
         onLevelUp();
         App.UIManager.emit(EventConst.UPDATE_TREEARY, null);
     }
@@ -181,7 +181,7 @@ public class OrchardTreeData
     }
 
     //果子收取，清空
-    public void taskFruit()
+    public void takeFruit()
     {
         // A fruitID of -1 and a time of 0 mark the tree as holding no fruit.
         fruitID = -1;
@@ -200,6 +200,6 @@ public class OrchardTreeData
     public void unlockTree(){
         // Clears the lock flag only, without the level gain or the UI event that onUnlockTree
         // adds.
-        unlock = false;
+        locked = false;
     }
 }

@@ -337,7 +337,7 @@ public class GameData
         SaveDay = playerData["SaveDay"].AsInt;
         // True when the saved day equals today's day. In that case the stored daily counters are
         // kept; otherwise they reset to GameConst defaults or zero.
-        bool isNewDay = checkDay();
+        bool isSameDay = checkDay();
 
         m_playerId = playerData["PLayerID"].AsInt;
         m_firstGame = playerData["FirstGame"].AsBool;
@@ -347,21 +347,21 @@ public class GameData
         m_ingotsNum = Math.Max(playerData["IngotsNum"].AsFloat, 0);
         m_taskID = Math.Max(playerData["TaskID"].AsInt, 0);
         m_lastSaveDataTime = playerData["LastSaveTime"].AsInt;
-        m_speedUpCount = isNewDay ? playerData["SpeedUpCount"].AsInt : GameConst.SpeedUpCount;
-        m_everydayTreeLevelUpCount = isNewDay ? playerData["EverydayTreeLevelUpCount"].AsInt : 0;
-        m_everydayTurnCount = isNewDay ? playerData["EverydayTurnCount"].AsInt : 0;
-        m_everydayVideoCount = isNewDay ? playerData["EverydayVideoCount"].AsInt : 0;
-        m_turnCount = isNewDay ? playerData["TurnCount"].AsInt : GameConst.TurnCount;
-        m_IngotsWithDrawCount = isNewDay ? playerData["IngotsWithDrawCount"].AsInt : GameConst.IngotsWithDrawCount;
+        m_speedUpCount = isSameDay ? playerData["SpeedUpCount"].AsInt : GameConst.SpeedUpCount;
+        m_everydayTreeLevelUpCount = isSameDay ? playerData["EverydayTreeLevelUpCount"].AsInt : 0;
+        m_everydayTurnCount = isSameDay ? playerData["EverydayTurnCount"].AsInt : 0;
+        m_everydayVideoCount = isSameDay ? playerData["EverydayVideoCount"].AsInt : 0;
+        m_turnCount = isSameDay ? playerData["TurnCount"].AsInt : GameConst.TurnCount;
+        m_IngotsWithDrawCount = isSameDay ? playerData["IngotsWithDrawCount"].AsInt : GameConst.IngotsWithDrawCount;
         // This counter is outside the day check, as are sign-in, red-bag withdraw and the pop
         // video count, so they carry over across days.
         m_ingotsWithDrawVideoCount = Math.Max(playerData["IngotsWithDrawVideoCount"].AsInt, 0);
-        m_clickAwardDrawCount = isNewDay ? playerData["ClickAwardDrawCount"].AsInt : 0;
+        m_clickAwardDrawCount = isSameDay ? playerData["ClickAwardDrawCount"].AsInt : 0;
         m_sign.parseData(playerData["SignData"] as JSONClass);
         m_redBagWithDrawData.parseData(playerData["RedBagWithDrawData"] as JSONClass);
         m_popRedBagVideoCount = playerData["PopRedBagVideoCount"].AsInt;
         m_AdCompetence = playerData["AdCompetence"].AsBool;
-        m_withDrawCount = isNewDay ? playerData["WithDrawCount"].AsInt : 0;
+        m_withDrawCount = isSameDay ? playerData["WithDrawCount"].AsInt : 0;
         // The bag and orchard parses append to their lists, so this runs once on the fresh
         // instance.
         m_bagData.parseData(playerData["BagData"] as JSONArray);
@@ -421,15 +421,15 @@ public class GameData
         // 果园数据
         if (m_orchardData.TreeAry.Count <= 0)
         {
-            // Seeds six trees indexed 0 to 5. The first three get unlock false and level 1, the
-            // other three unlock true and level 0, so the level sum starts at 3. A fruitID of -1
+            // Seeds six trees indexed 0 to 5. The first three get locked false and level 1, the
+            // other three locked true and level 0, so the level sum starts at 3. A fruitID of -1
             // and a plantingTime of 0 mark a tree with nothing planted.
             for (int i = 0; i < 6; i++)
             {
                 OrchardTreeData planInfo = new OrchardTreeData();
                 planInfo.ItemID = i;
-                planInfo.unlock = i < 3 ? false : true;
-                planInfo.level = planInfo.unlock ? 0 : 1;
+                planInfo.locked = i < 3 ? false : true;
+                planInfo.level = planInfo.locked ? 0 : 1;
 
                 planInfo.fruitID = -1;
                 planInfo.plantingTime = 0;
@@ -562,7 +562,7 @@ public class GameData
         saveGameData();
     }
 
-    public void onOrhcardRewardFruit(int orchardLevelID, int fruitID)
+    public void onOrhcardRewardFruit(int treeID, int fruitID)
     {
         // Both table rows must exist; if either is missing, the error is logged and nothing is
         // harvested or shown.
@@ -592,7 +592,7 @@ public class GameData
         App.UIManager.showWindow(enWinID.WI_AwardView).onUpdateView(awardDatas);
 
         // Clears the harvested tree and adds one of that fruit to bag slot fruitID - 1.
-        OrchardDataList[orchardLevelID].taskFruit();
+        OrchardDataList[treeID].takeFruit();
         BagData[fruitID - 1].add(1);
         App.UIManager.emit(EventConst.UPDATE_BAGITEM, null);
         App.UIManager.emit(EventConst.UPDATE_TASK, "main");
@@ -680,7 +680,7 @@ public class GameData
             return;
         }
 
-        bool fruitBoo = true;
+        bool fruitDemandMet = true;
         int fruitId = 0;
         // Stops at the first fruit the bag cannot cover.
         for (var i = 0; i < levelDemandInfo.Count; i++)
@@ -688,22 +688,22 @@ public class GameData
             fruitId = levelDemandInfo[i]["fruitID"].AsInt;
             if (BagData[fruitId - 1].Number < levelDemandInfo[i]["num"].AsInt)
             {
-                fruitBoo = false;
+                fruitDemandMet = false;
                 break;
             }
         }
 
-        bool treeLevelBoo = true;
+        bool treeLevelMet = true;
         if (getOrchardTreeALlLevel() < levelUpInfo["level"].AsInt)
         {
-            treeLevelBoo = false;
+            treeLevelMet = false;
         }
 
         // Both the fruit demand and the summed tree level must be met. For example, a demand of 5
         // of fruit 2 with 6 in slot 1 passes and leaves 1 after the level-up.
-        if (fruitBoo)
+        if (fruitDemandMet)
         {
-            if (treeLevelBoo)
+            if (treeLevelMet)
             {
                 m_orchardData.onLevelUp();
                 for (var i = 0; i < levelDemandInfo.Count; i++)

@@ -285,8 +285,8 @@ public class TaskManager : MonoBehaviour
         {
             OrchardTreeData treeItem = GameData.Instance.OrchardDataList[i + 3];
             TaskItem taskItem = UnlockTreeList.taskList[i];
-            // A false unlock flag means the tree is open, as onUnlockTree sets it.
-            if (!treeItem.unlock)
+            // A false locked flag means the tree is open, as onUnlockTree sets it.
+            if (!treeItem.locked)
             {
                 if (taskItem.taskState == enTaskState.DoneAward)
                 {

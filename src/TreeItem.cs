@@ -84,7 +84,7 @@ public class TreeItem : MonoBehaviour
     {
         m_treeData = data;
         m_itemID = data.ItemID;
-        m_lockState = data.unlock;
+        m_lockState = data.locked;
         m_fruitID = data.fruitID;
         m_plantingTime = data.plantingTime;
 

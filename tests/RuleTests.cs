@@ -119,9 +119,9 @@ public class GameDataRuleTests
         Assert.Equal(4, read.BagData[1].Number);
         Assert.False(read.BagData[2].Unlock);
         Assert.Equal(6, read.OrchardDataList.Count);
-        Assert.False(read.OrchardDataList[3].unlock);
+        Assert.False(read.OrchardDataList[3].locked);
         Assert.Equal(1, read.OrchardDataList[3].level);
-        Assert.True(read.OrchardDataList[4].unlock);
+        Assert.True(read.OrchardDataList[4].locked);
         Assert.Equal(2, read.OrchardDataList[0].fruitID);
         Assert.Equal(planted, read.OrchardDataList[0].plantingTime);
         Assert.Equal(-1, read.OrchardDataList[1].fruitID);
