@@ -79,8 +79,8 @@ public class GameTipsView : UIWindow
     {
         GameObject temp = getItem(m_fruitPool, m_fruitNode);
         temp.transform.Find("Image").GetComponent<Image>().sprite = Resources.Load(path, typeof(Sprite)) as Sprite;
-        int _num = 1 - num;
-        Vector3 endPos = new Vector3(m_fruitEndNode.transform.localPosition.x- _num*100, m_fruitEndNode.transform.localPosition.y, m_fruitEndNode.transform.localPosition.z);
+        int slotOffset = 1 - num;
+        Vector3 endPos = new Vector3(m_fruitEndNode.transform.localPosition.x- slotOffset*100, m_fruitEndNode.transform.localPosition.y, m_fruitEndNode.transform.localPosition.z);
         onAni(temp, endPos, 0, m_fruitPool);
     }
 

@@ -72,7 +72,7 @@ public class GameView : AppFrameWork.UIWindow
     /// </summary>
     private float m_popViewState;
     private float CountDownTime = 10;
-    private int tmp = 2;
+    private int m_offLineWaitCount = 2;
     private bool m_onlineAwardState = true;
 
     public override void onInit()
@@ -106,7 +106,7 @@ public class GameView : AppFrameWork.UIWindow
         }
         else
         {
-            StartCoroutine(onAnimationFinish());
+            StartCoroutine(offLineAwardCountDown());
         }
 
         GameData.Instance.onInitClickData();
@@ -129,13 +129,13 @@ public class GameView : AppFrameWork.UIWindow
     /// 协程 20分钟后自动打开离线界面
     /// </summary>
     /// <returns></returns>
-    IEnumerator onAnimationFinish()
+    IEnumerator offLineAwardCountDown()
     {
         do
         {
             yield return new WaitForSeconds(600);
-            tmp--;
-        } while (tmp > 0);
+            m_offLineWaitCount--;
+        } while (m_offLineWaitCount > 0);
         App.UIManager.showWindow(AppFrameWork.enWinID.WI_OffLineAwardView).onUpdateView();
     }
 

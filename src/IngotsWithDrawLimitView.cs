@@ -65,9 +65,9 @@ public class IngotsWithDrawLimitView : UIWindow
         m_num.text = new StringBuilder().Append("当前观看").Append("<color=#ff0000ff>").Append(GameData.Instance.IngotsWithDrawVideoCount).Append("</color>").Append("次").ToString();
     }
 
-    public bool checkVideoCount(int item)
+    public bool checkVideoCount(int gearIndex)
     {
-        if (GameData.Instance.IngotsWithDrawVideoCount >= GameConst.IngotsWithDrawVideoCount[item])
+        if (GameData.Instance.IngotsWithDrawVideoCount >= GameConst.IngotsWithDrawVideoCount[gearIndex])
         {
             closeCallback();
             return true;

@@ -124,9 +124,9 @@ public class IngotsWithDrawNode : MonoBehaviour
         App.UIManager.addTips("余额不足");
     }
 
-    public bool checkVideoCount(int item)
+    public bool checkVideoCount(int gearIndex)
     {
-        if (GameData.Instance.IngotsWithDrawVideoCount >= GameConst.IngotsWithDrawVideoCount[item])
+        if (GameData.Instance.IngotsWithDrawVideoCount >= GameConst.IngotsWithDrawVideoCount[gearIndex])
         {
             return true;
         }

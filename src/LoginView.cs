@@ -93,7 +93,7 @@ public class LoginView : UIWindow
             // Stopping the earlier timer first means repeated taps restart the full two seconds,
             // so an older timer cannot hide the tip early.
             StopAllCoroutines();
-            StartCoroutine(en());
+            StartCoroutine(hideAgreeTips());
         }  
     }
 
@@ -136,7 +136,7 @@ public class LoginView : UIWindow
         App.UIManager.addTips("微信登录失败");
     }
 
-    IEnumerator en()
+    IEnumerator hideAgreeTips()
     {
 
         yield return new WaitForSeconds(2f);

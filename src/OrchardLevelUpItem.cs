@@ -93,12 +93,12 @@ public class OrchardLevelUpItem : MonoBehaviour
         }
         var path = new StringBuilder().Append("Image/fruit/").Append((string)staticFruit["name"]);
         m_fruitImage.sprite = Resources.Load(path.ToString(), typeof(Sprite)) as Sprite;
-        var unClock = itemData["num"].AsInt;
-        var ownClock = GameData.Instance.BagData[fruitID.AsInt - 1].Number;
-        m_progressBar.value = (float)ownClock / (float)unClock;
-        m_fruitName.text = (string)staticFruit["doc"] + "*" + unClock;
-        m_doneBtn.gameObject.SetActive(ownClock >= unClock);
-        m_plantBtn.gameObject.SetActive(ownClock < unClock);
+        var needNum = itemData["num"].AsInt;
+        var ownNum = GameData.Instance.BagData[fruitID.AsInt - 1].Number;
+        m_progressBar.value = (float)ownNum / (float)needNum;
+        m_fruitName.text = (string)staticFruit["doc"] + "*" + needNum;
+        m_doneBtn.gameObject.SetActive(ownNum >= needNum);
+        m_plantBtn.gameObject.SetActive(ownNum < needNum);
     }
 
     private void onDone()

@@ -50,8 +50,8 @@ public class RedBagAwardView : UIWindow
         base.showWindow();
         if (GameData.Instance.PopRedBagVideoCount >= 10)
         {
-            int tmp = App.RandomUtils.limitInteger(0, m_tipImageAry.Length - 1);
-            m_tipImageAry[tmp].gameObject.SetActive(true);
+            int tipIndex = App.RandomUtils.limitInteger(0, m_tipImageAry.Length - 1);
+            m_tipImageAry[tipIndex].gameObject.SetActive(true);
         }
     }
 

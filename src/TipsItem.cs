@@ -40,9 +40,9 @@ public class TipsItem : MonoBehaviour
 
     IEnumerator MsgCoroutine()
     {
-        CanvasGroup i = GetComponent<CanvasGroup>();
-		i.alpha = 0f;
-        i.DOFade(1.0f, 0.7f);
+        CanvasGroup canvasGroup = GetComponent<CanvasGroup>();
+		canvasGroup.alpha = 0f;
+        canvasGroup.DOFade(1.0f, 0.7f);
 		yield return new WaitForSeconds(0.7f);
         yield return new WaitForSeconds(0.6f);
         tipsInstance.m_WaitingMsgList.Remove(this);

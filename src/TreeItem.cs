@@ -190,8 +190,8 @@ public class TreeItem : MonoBehaviour
     {
         if (m_fruitState == enTreeFruitState.Min)
         {
-            int endTime = Mathf.FloorToInt((float)(GameUtility.ConvertDateTimeInt(System.DateTime.Now) / 1000d - m_plantingTime));
-            if (endTime >= m_fruitGrowTime)
+            int elapsed = Mathf.FloorToInt((float)(GameUtility.ConvertDateTimeInt(System.DateTime.Now) / 1000d - m_plantingTime));
+            if (elapsed >= m_fruitGrowTime)
             {
                 //成熟
                 m_fruitState = enTreeFruitState.Max;
@@ -201,14 +201,14 @@ public class TreeItem : MonoBehaviour
             {
                 //未成熟
                 m_fruitState = enTreeFruitState.Min;
-                double progress = endTime / m_fruitGrowTime;
+                double progress = elapsed / m_fruitGrowTime;
                 //进度
                 m_progressBar.value = (float)progress;
-                double time = m_fruitGrowTime - endTime;
+                double time = m_fruitGrowTime - elapsed;
                 //分
-                int this_min = Mathf.FloorToInt((float)(time / 60));
-                int min1 = Mathf.FloorToInt(this_min / 10f);
-                int min2 = this_min % 10;
+                int minutes = Mathf.FloorToInt((float)(time / 60));
+                int min1 = Mathf.FloorToInt(minutes / 10f);
+                int min2 = minutes % 10;
                 //秒
                 double scend = time % 60;
                 int scend1 = Mathf.FloorToInt((float)(scend / 10));
@@ -255,16 +255,16 @@ public class TreeItem : MonoBehaviour
         Debug.Log("收获");
 
         //上层果实索引
-        JSONNode xxx = App.GlobalTable.getTableData("StaticOrchardDemand", (GameData.Instance.OrchardLevel + 1));
-        if (xxx == null)
+        JSONNode demandTableData = App.GlobalTable.getTableData("StaticOrchardDemand", (GameData.Instance.OrchardLevel + 1));
+        if (demandTableData == null)
         {
             Debug.LogError("Error Table => StaticOrchardDemand" + GameData.Instance.OrchardLevel + " Is Not Have");
             return;
         }
         int layer = -1;
-        for (int i = 0; i < xxx.Count; i++)
+        for (int i = 0; i < demandTableData.Count; i++)
         {
-            if (xxx[i]["fruitID"].AsInt == m_fruitID)
+            if (demandTableData[i]["fruitID"].AsInt == m_fruitID)
             {
                 layer = i;
                 break;
@@ -288,9 +288,9 @@ public class TreeItem : MonoBehaviour
     {
         App.Music.playButtonAudio("button");
         Debug.Log("钞票升级");
-        int m_spendMoney = m_treeLevel + GameConst.TreeLevelUpBaseConsume;  //需求钞票
-        bool isMoney = GameData.Instance.useMoney(m_spendMoney);
-        if (isMoney)
+        int spendMoney = m_treeLevel + GameConst.TreeLevelUpBaseConsume;  //需求钞票
+        bool paid = GameData.Instance.useMoney(spendMoney);
+        if (paid)
         {
             GameData.Instance.onOrchardTreeLevelUp(m_itemID);
         }

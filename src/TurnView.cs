@@ -50,7 +50,7 @@ public class TurnView : UIWindow
 
     private List<TurnTableItem> turnTableItemList = new List<TurnTableItem>();
 
-    private int selectCount;
+    private int selectIndex;
 
     /// <summary>
     /// 动作回调定义
@@ -123,7 +123,7 @@ public class TurnView : UIWindow
     private void onTurn()
     {
         m_turn.transform.localRotation = Quaternion.identity;
-        var item = turnTableItemList[selectCount];
+        var item = turnTableItemList[selectIndex];
         var angle = UnityEngine.Random.Range(item.downValue, item.topValue);
 
         m_turn.transform.DORotate(new Vector3(0, 0, m_turn.transform.localEulerAngles.z - 360), 1, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetAutoKill().OnKill(() =>
@@ -143,15 +143,15 @@ public class TurnView : UIWindow
     {
         var awardArray = new List<AwardData>();
 
-        var callback = new AwardData();
-        callback.type = AwardDataType.redbag;
-        callback.num = 123;
-        awardArray.Add(callback);
+        var awardData = new AwardData();
+        awardData.type = AwardDataType.redbag;
+        awardData.num = 123;
+        awardArray.Add(awardData);
 
-        callback = new AwardData();
-        callback.type = AwardDataType.ingots;
-        callback.num = (100 + (int)turnTableItemList[selectCount].type * 10);
-        awardArray.Add(callback);
+        awardData = new AwardData();
+        awardData.type = AwardDataType.ingots;
+        awardData.num = (100 + (int)turnTableItemList[selectIndex].type * 10);
+        awardArray.Add(awardData);
 
         App.UIManager.showWindow(enWinID.WI_AwardView).onUpdateView(awardArray);
     }
@@ -179,15 +179,15 @@ public class TurnView : UIWindow
                 var ecpm = (float)data["ecpm"].n;
                 if (ecpm <= 50)
                 {
-                    selectCount = 0;
+                    selectIndex = 0;
                 }
                 else if (ecpm > 50 && ecpm <= 100)
                 {
-                    selectCount = 1;
+                    selectIndex = 1;
                 }
                 else if (ecpm > 100)
                 {
-                    selectCount = 2;
+                    selectIndex = 2;
                 }
                 onTurn();
             }

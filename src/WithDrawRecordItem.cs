@@ -26,9 +26,9 @@ public class WithDrawRecordItem : BaseItem {
     public override void onUpdateInfo(object data = null, int index = 0)
     {
         base.onUpdateInfo(data, index);
-        WithDrawItemData _data = data as WithDrawItemData;
-        m_time1.text = _data.WithDrawTime;
-        m_time2.text = _data.ArriveTime;
-        m_num.text = _data.WithDrawNum+"元";
+        WithDrawItemData record = data as WithDrawItemData;
+        m_time1.text = record.WithDrawTime;
+        m_time2.text = record.ArriveTime;
+        m_num.text = record.WithDrawNum+"元";
     }
 }

@@ -51,7 +51,7 @@ public class WithDrawView : UIWindow
     [SerializeField]
     private GameObject m_con6;
 
-    private int m_redbagSelectCount;
+    private int m_selectedGear;
     private bool m_gear3Con;
     private bool m_gear4Con;
 	// Use this for initialization
@@ -161,7 +161,7 @@ public class WithDrawView : UIWindow
         var slider = m_con1.transform.Find("Slider").GetComponent<Slider>();
         slider.value = (float)GameData.Instance.OrchardLevel / 2;
         slider.transform.Find("Text").GetComponent<Text>().text = GameData.Instance.OrchardLevel+"/2";
-        m_redbagSelectCount = 1;
+        m_selectedGear = 1;
     }
 
     private void onGear2()
@@ -176,7 +176,7 @@ public class WithDrawView : UIWindow
         var slider = m_con2.transform.Find("Slider").GetComponent<Slider>();
         slider.value = (float)GameData.Instance.OrchardLevel / 5;
         slider.transform.Find("Text").GetComponent<Text>().text = GameData.Instance.OrchardLevel + "/5";
-        m_redbagSelectCount = 2;
+        m_selectedGear = 2;
     }
 
     private void onGear3()
@@ -205,7 +205,7 @@ public class WithDrawView : UIWindow
                 m_gear3Con = true;
             }
         }
-        m_redbagSelectCount = 3;
+        m_selectedGear = 3;
     }
 
     private void onGear4()
@@ -233,7 +233,7 @@ public class WithDrawView : UIWindow
                 m_gear4Con = true;
             }
         }
-        m_redbagSelectCount = 4;
+        m_selectedGear = 4;
     }
 
     private void onGear5()
@@ -248,7 +248,7 @@ public class WithDrawView : UIWindow
 
     private void onRedBagWithDraw()
     {
-        if (m_redbagSelectCount == 1)
+        if (m_selectedGear == 1)
         {
             if (GameData.Instance.OrchardLevel >= 2)
             {
@@ -266,7 +266,7 @@ public class WithDrawView : UIWindow
                 App.UIManager.addTips("条件不足,无法提现");
             }
         }
-        else if (m_redbagSelectCount == 2)
+        else if (m_selectedGear == 2)
         {
             if (GameData.Instance.OrchardLevel >= 5)
             {
@@ -291,7 +291,7 @@ public class WithDrawView : UIWindow
                 App.UIManager.addTips("条件不足,无法提现");
             }
         }
-        else if (m_redbagSelectCount == 3)
+        else if (m_selectedGear == 3)
         {
             if (m_gear3Con)
             {
@@ -302,7 +302,7 @@ public class WithDrawView : UIWindow
                 App.UIManager.addTips("条件不足,无法提现");
             }
         }
-        else if(m_redbagSelectCount == 4)
+        else if(m_selectedGear == 4)
         {
             if (m_gear4Con)
             {
