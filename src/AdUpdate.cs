@@ -248,12 +248,12 @@ public class AdLoaderBase
         // empty.
         if (groupName > 0)
         {
-            int levelGroupName = getEcpmLevel();
+            int ecpmLevel = getEcpmLevel();
             
-            reqParams.Add(levelGroupName + "", "" + groupName);
+            reqParams.Add(ecpmLevel + "", "" + groupName);
 
             setLastEcpmGroupName(groupName);
-            Debug.Log("本次流量分组：level=" + levelGroupName + "类型=" + getAdType() + ",groupName=" + groupName + ",isLoadSuccess=" + isLastLoadSuccess());
+            Debug.Log("本次流量分组：level=" + ecpmLevel + "类型=" + getAdType() + ",groupName=" + groupName + ",isLoadSuccess=" + isLastLoadSuccess());
         }
         else
         {

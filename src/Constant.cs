@@ -259,9 +259,9 @@ public static class Constant
         return Mathf.RoundToInt(m * 0.001f);
     }
 
-	public static string GetTimeStampStr(bool bflag = false)
+	public static string GetTimeStampStr(bool inSeconds = false)
 	{
-		return "?v="+GetTimeStamp(bflag);
+		return "?v="+GetTimeStamp(inSeconds);
 	}
 
     // 获取 api 接口拼接时间戳
@@ -271,10 +271,10 @@ public static class Constant
         return GetTimeStamp(true) + serverTSSub;
     }
 
-    public static long GetTimeStamp(bool bflag = true)
+    public static long GetTimeStamp(bool inSeconds = true)
     {
 		TimeSpan _ts = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0);
-		if (bflag)
+		if (inSeconds)
         {
 			return Convert.ToInt64(_ts.TotalSeconds);
         }

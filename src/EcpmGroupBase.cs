@@ -204,12 +204,12 @@ public class EcpmGroupBase{
     /// <returns></returns>
     private int getEcpmGroupName(int level, int startEcpmGroupIndex)
     {
-        Level ll = getLevelData(level);
-        if (startEcpmGroupIndex >= ll.level.Count)
+        Level levelData = getLevelData(level);
+        if (startEcpmGroupIndex >= levelData.level.Count)
         {
-            startEcpmGroupIndex = ll.level.Count;
+            startEcpmGroupIndex = levelData.level.Count;
         }
-        return ll.level[startEcpmGroupIndex - 1];
+        return levelData.level[startEcpmGroupIndex - 1];
     }
 
 

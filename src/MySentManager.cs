@@ -30,18 +30,18 @@ public class MySentManager : MonoBehaviour
     {
         // The handler is registered before the message is posted, so its key is already in the
         // table when the reply comes back.
-        string handler = AddMessageHandler(cbSuccess, cbFail);
-        JSONObject obj = new JSONObject();
-        obj.AddField("action_name", actionName);
-        obj.AddField("handler", handler);
+        string handlerKey = AddMessageHandler(cbSuccess, cbFail);
+        JSONObject message = new JSONObject();
+        message.AddField("action_name", actionName);
+        message.AddField("handler", handlerKey);
         if (data != null){
-            obj.AddField("params_data", data);
+            message.AddField("params_data", data);
         }
         
         //android-sdk异步调用方式
-        using (AndroidJavaClass ajc = new AndroidJavaClass("com.teldalin.game.wpdsl.UnityBridge"))
+        using (AndroidJavaClass ajc = new AndroidJavaClass(Constant.ANDROIDCLASS))
         {
-            ajc.CallStatic("postMessage", obj.ToString());
+            ajc.CallStatic("postMessage", message.ToString());
         }
     }
 

@@ -17,11 +17,11 @@ public class RewardAd : AdLoaderBase, IPlatfromFeed{
 
         JSONObject jsonObject = new JSONObject(ATRewardedVideo.Instance.checkAdStatus("YOUR_REWARD_PLACEMENT_ID"));
         if (jsonObject.HasField("adInfo")) {
-            string ss = jsonObject["adInfo"].ToString().Replace("\"{", "{");
-            ss = ss.Replace("}\"", "}");
-            ss = ss.Replace("\\", "");
-            JSONObject jsonObject1 = new JSONObject(ss);
-            status = new ATCallbackInfo(ss);
+            string adInfoJson = jsonObject["adInfo"].ToString().Replace("\"{", "{");
+            adInfoJson = adInfoJson.Replace("}\"", "}");
+            adInfoJson = adInfoJson.Replace("\\", "");
+            JSONObject jsonObject1 = new JSONObject(adInfoJson);
+            status = new ATCallbackInfo(adInfoJson);
         }
         return status;
     }

@@ -29,8 +29,8 @@ public class SharedPreUtils {
 		PlayerPrefs.SetInt (key, value);
 	}
 
-	public bool getBool(string key, bool value){
-		return Convert.ToBoolean(PlayerPrefs.GetInt (key, value ? 1 : 0));
+	public bool getBool(string key, bool def){
+		return Convert.ToBoolean(PlayerPrefs.GetInt (key, def ? 1 : 0));
 	}
 
 	public void remove(string key){

@@ -45,16 +45,16 @@ public class platformBase
         // cb gets false plus the callback data on the first path, which also counts the view
         // toward the daily and withdrawal video totals. It gets true with null data on the second
         // path, so callers must test the flag before using the data.
-        AdController.GetInstance().ShowRewardAd((JSONObject) =>
+        AdController.GetInstance().ShowRewardAd((data) =>
         {
             GameData.Instance.EverydayVideoCount += 1;
             GameData.Instance.IngotsWithDrawVideoCount += 1;
             // The "video" argument tells task listeners which counter changed.
             App.UIManager.emit(EventConst.UPDATE_TASK, "video");
-            cb(false, JSONObject);
+            cb(false, data);
             
 
-        }, (JSONObject) =>
+        }, (error) =>
             {
                 cb(true, null);
             });

@@ -58,13 +58,13 @@ namespace AppFrameWork
 			if( GlobalConfig.isRemoteJson ) {
 				int count = 0;
 				GameUtility.asyncWhilst(
-					( cb1 ) => {
-						cb1( count < jsonfiles.Length );
+					( check ) => {
+						check( count < jsonfiles.Length );
 					},
-					( cb2 ) => {
+					( next ) => {
 						var textJson = jsonfiles[count];
 						count++;
-						cb2( false );
+						next( false );
 					},
 					( error ) => {
 						if( error == true ) {

@@ -25,8 +25,8 @@ namespace AppFrameWork
 
 		public static JSONClass getItem( string key ) {
 			if( PlayerPrefs.HasKey( key ) ) {
-				var joson = JSON.Parse(PlayerPrefs.GetString(key));
-				return joson.AsObject;
+				var json = JSON.Parse(PlayerPrefs.GetString(key));
+				return json.AsObject;
 			}
 			return null;
 		}

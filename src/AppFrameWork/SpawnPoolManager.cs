@@ -322,14 +322,14 @@ namespace AppFrameWork {
 				return m_textures[path + "/" + name];
 			}
 
-			Texture temp = Resources.Load( path + "/" + name ) as Texture;
-			if( temp == null ) {
+			Texture texture = Resources.Load( path + "/" + name ) as Texture;
+			if( texture == null ) {
 				Debug.LogError( "Error : Load Texture is Error PathName=>" + path + "/" + name );
 				return null;
 			}
-			m_textures.Add( path + "/" + name, temp );
+			m_textures.Add( path + "/" + name, texture );
 
-			return temp;
+			return texture;
 		}
 
 		//加载材质
@@ -339,14 +339,14 @@ namespace AppFrameWork {
 				return m_materials[path + "/" + name];
 			}
 
-			Material temp = Resources.Load( path + "/" + name ) as Material;
-			if( temp == null ) {
+			Material material = Resources.Load( path + "/" + name ) as Material;
+			if( material == null ) {
 				Debug.LogError( "Error : Load Material is Error PathName=>" + path + "/" + name );
 				return null;
 			}
-			m_materials.Add( path + "/" + name, temp );
+			m_materials.Add( path + "/" + name, material );
 
-			return temp;
+			return material;
 		}
 
 		private Dictionary<string, Texture> m_textures = new Dictionary<string, Texture>();

@@ -207,11 +207,11 @@ namespace AppFrameWork{
             if (!window && UIResourceDefine.windowPrefabPath.ContainsKey(id)) {
                 GameObject uiObject = Resources.Load<GameObject>(UIResourceDefine.UIPrefabPath + UIResourceDefine.windowPrefabPath[id]);
 				if (uiObject != null) {
-					GameObject useUI = GameObject.Instantiate(uiObject) as GameObject;
-					window = useUI.GetComponent<UIWindow>();
+					GameObject windowObject = GameObject.Instantiate(uiObject);
+					window = windowObject.GetComponent<UIWindow>();
                     window.onInit();
 
-					RectTransform rectTransform = useUI.GetComponent<RectTransform>();
+					RectTransform rectTransform = windowObject.GetComponent<RectTransform>();
 					rectTransform.anchorMin = Vector2.zero;
 					rectTransform.anchorMax = Vector2.one;
 					rectTransform.offsetMin = Vector2.zero;

@@ -25,7 +25,7 @@ namespace AppFrameWork
             }
             RectTransform viewRect = GetComponent<RectTransform>();
 
-			float rectWidth = m_ItemRenderer.GetComponent<RectTransform>().rect.width;
+			float itemWidth = m_ItemRenderer.GetComponent<RectTransform>().rect.width;
 
 			float viewWidth = m_objectListData.Count * viewRect.rect.width;
 			m_ScrollView.content.sizeDelta = new Vector2 (viewWidth, m_ScrollView.content.sizeDelta.y);
@@ -35,7 +35,7 @@ namespace AppFrameWork
 			m_fPageWith = viewRect.rect.width / scrollRectWidth;
 			m_posList.Clear();
 			for (int i = 0; i < m_objectListData.Count; i++) {
-				m_posList.Add(rectWidth*i / scrollRectWidth);
+				m_posList.Add(itemWidth*i / scrollRectWidth);
 				RectTransform item = PoolSpawn();
 				item.transform.SetParent(m_ScrollView.content);
 				item.localScale = Vector3.one;

@@ -97,10 +97,10 @@ namespace AppFrameWork
                 ++pageNumInt;
             }
 
-            int startX = Mathf.Max(Mathf.Min(m_currentPageIndex+pageNumInt*dragPageNum, m_posList.Count - 1), 0);
+            int targetPageIndex = Mathf.Max(Mathf.Min(m_currentPageIndex+pageNumInt*dragPageNum, m_posList.Count - 1), 0);
 
-            setPageIndex(startX);
-            m_targethorizontal = m_posList[startX];
+            setPageIndex(targetPageIndex);
+            m_targethorizontal = m_posList[targetPageIndex];
             m_isDrag = false;
             m_startTime = 0;
             m_stopMove = false;
