@@ -140,7 +140,7 @@ public class AdLoaderBase
     {    
         // Persisted as a float, so a value reloaded after a restart has float precision, while the
         // field keeps the full double.
-        SharedPreUtils.GetInstance().putFloat(getLocalAdLoaderLastRealEcpmKey(), (float)System.Convert.ToDouble(lastRealEcpm) );
+        SharedPreUtils.GetInstance().putFloat(getLocalAdLoaderLastRealEcpmKey(), (float)lastRealEcpm );
         this.lastRealEcpm = lastRealEcpm;
     }
     /// <summary>
@@ -197,8 +197,7 @@ public class AdLoaderBase
         {
             Debug.Log("每天第一次加载前重置");
             resetLocalState();   
-            groupName = groupBase.getStartEcpmGroupName(level);
-            return groupName; 
+            return groupBase.getStartEcpmGroupName(level);
         }
 
         double lastRealEcpm = getLastRealEcpm();

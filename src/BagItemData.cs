@@ -87,7 +87,7 @@ public class OrchardData
     public JSONClass toJson()
     {
         JSONClass pdata = new JSONClass();
-        pdata["level"] = new JSONData((int)orchardLevel);
+        pdata["level"] = new JSONData(orchardLevel);
         pdata["array"] = new JSONArray ();
         for (int i=0; i<TreeAry.Count; i++) {
             pdata["array"].Add(TreeAry[i].toJson());

@@ -35,10 +35,10 @@ public class ChangeNum : MonoBehaviour
     public void StopAnimate()
     {
         StopAllCoroutines();
-        Transform[] trans = gameObject.GetComponents<Transform>() as Transform[];
+        Transform[] trans = gameObject.GetComponents<Transform>();
         foreach (Transform tr in trans)
         {
-            tr.transform.DOKill(false);
+            tr.DOKill(false);
         }
     }
 

@@ -191,7 +191,7 @@ public static class Constant
 		hex = hex.Replace ("0x", string.Empty);
 		hex = hex.Replace ("#", string.Empty);
 		float divisor = 255f;
-		float a = (float)(255 / divisor);
+		float a = 255 / divisor;
 		float r = byte.Parse(hex.Substring(0,2), System.Globalization.NumberStyles.HexNumber) / divisor ;
 		float g = byte.Parse(hex.Substring(2,2), System.Globalization.NumberStyles.HexNumber) / divisor ;
 		float b = byte.Parse(hex.Substring(4,2), System.Globalization.NumberStyles.HexNumber) / divisor ;

@@ -29,8 +29,7 @@ public class FruitItem : MonoBehaviour
         gameObject.SetActive(true);
         if ((int)data["id"] == 4)
         {
-            string path = "";
-            path = "Image/fruit/Tree";
+            string path = "Image/fruit/Tree";
             m_fruitImage.sprite = Resources.Load(path, typeof(Sprite)) as Sprite;
             JSONNode orchardLevelData = App.GlobalTable.getTableData("StaticOrchardLevelUp", GameData.Instance.OrchardLevel + 1);
             if (orchardLevelData == null)
@@ -63,7 +62,7 @@ public class FruitItem : MonoBehaviour
             float aimNum = orchardData["num"].AsInt;
             float currNum = GameData.Instance.BagData[fruitID.AsInt - 1].Number;
             m_progress.text = currNum + "/" + aimNum;
-            m_progressBar.value = (float)((float)currNum / aimNum);
+            m_progressBar.value = currNum / aimNum;
         }
     }
 

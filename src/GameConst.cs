@@ -46,7 +46,7 @@ public class GameConst {
 
 	// 加载游戏数据
 	public static void LoadGameConsts(){
-		JSONClass data = (JSONClass)LocalStorage.getItem("_ConstsData_");
+		JSONClass data = LocalStorage.getItem("_ConstsData_");
 		if(data != null){
 			EcoMode = data["EcoMode"].AsBool;
 		}

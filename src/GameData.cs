@@ -320,7 +320,7 @@ public class GameData
     {
         // With no stored save, the defaults are written out instead, including the seeded bag and
         // orchard.
-        JSONClass playerData = (JSONClass)LocalStorage.getItem(GlobalConfig.AppSaveData);
+        JSONClass playerData = LocalStorage.getItem(GlobalConfig.AppSaveData);
         if (playerData != null)
         {
             initPlayerInfo(playerData);
@@ -412,7 +412,7 @@ public class GameData
                 BagItemData bagItemData = new BagItemData();
                 bagItemData.ItemID = i + 1;
                 bagItemData.Number = 0;
-                bagItemData.Unlock = i == 0 ? true : false;
+                bagItemData.Unlock = i == 0;
                 this.BagData.Add(bagItemData);
             }
         }
@@ -428,7 +428,7 @@ public class GameData
             {
                 OrchardTreeData planInfo = new OrchardTreeData();
                 planInfo.ItemID = i;
-                planInfo.locked = i < 3 ? false : true;
+                planInfo.locked = i >= 3;
                 planInfo.level = planInfo.locked ? 0 : 1;
 
                 planInfo.fruitID = -1;
@@ -529,7 +529,6 @@ public class GameData
         m_redBagNum = m_redBagNum - value;
         App.UIManager.emit(EventConst.UPDATE_REDBAG, null);
         saveGameData();
-        return;
     }
 
     public void addIngots(float value)
@@ -802,7 +801,7 @@ public class GameData
             IngotsWithDrawVideoCount = 0;
             WithDrawCount++;
             m_IngotsWithDrawCount--;
-            useIngots(Mathf.FloorToInt((float)num * GameConst.IngotsExchange));
+            useIngots(Mathf.FloorToInt(num * GameConst.IngotsExchange));
             return true;
         }
         return false;

@@ -250,7 +250,7 @@ public class GameView : AppFrameWork.UIWindow
                 {
                     GameData.Instance.onDrawOnlineAward();
                     m_onlineAwardState = false;
-                    m_onlineAwardBtn.GetComponent<Image>().color = new Color(1, 1, 1, 0.784313738f);
+                    m_onlineAwardBtn.GetComponent<Image>().color = new Color(1, 1, 1, 200f / 255f);
                     StartCoroutine(onCountDown());
                 }
             }, "OnlineAward" ,"GameView");
@@ -266,7 +266,7 @@ public class GameView : AppFrameWork.UIWindow
 
     public void onUpdateOrchardTreeLevel(object eventParams = null)
     {
-        m_orchardLevel.text = (GameData.Instance.getOrchardTreeALlLevel()).ToString();
+        m_orchardLevel.text = GameData.Instance.getOrchardTreeALlLevel().ToString();
     }
 
     private void onUpdateTask(object eventParams = null)

@@ -60,9 +60,9 @@ public class TaskManager : MonoBehaviour
             Debug.LogError("Error Table => StaticFruit Is Not Have");
             return;
         }
-        JSONClass dic = LocalStorage.getItem("TaskData") as JSONClass;
+        JSONClass dic = LocalStorage.getItem("TaskData");
         // parseData appends to the lists, so the stored lists are restored only into empty ones.
-        if ((dic as JSONNode) != null && MainList.taskList.Count == 0)
+        if (dic != null && MainList.taskList.Count == 0)
         {
             //记录主任务
             MainList.parseData(dic["MainList"].AsArray);

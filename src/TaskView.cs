@@ -59,8 +59,7 @@ public class TaskView : UIWindow
     public override void onUpdateView(object values = null)
     {
         base.onUpdateView(values);
-       string imageStr = new StringBuilder()
-            .Append("Image/fruit/").Append("apple").ToString();
+       string imageStr = "Image/fruit/apple";
         m_fruitImage.sprite = (Sprite)Resources.Load(imageStr, typeof(Sprite));
         m_content.text = new StringBuilder().Append("苹果").Append(" <color=#ffa500ff>").Append(1).Append("</color>/").Append(2).ToString();
         m_award.text = "+" + 3000;

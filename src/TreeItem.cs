@@ -331,7 +331,7 @@ public class TreeItem : MonoBehaviour
             return;
         }
 
-        GameLogic.Instance.GameTips.onFruitAni(new StringBuilder().Append("Image/fruit/strawberry").ToString(), 0);
+        GameLogic.Instance.GameTips.onFruitAni("Image/fruit/strawberry", 0);
 
         GameData.Instance.onOrhcardRewardFruit(0, 1);
         m_fruitID = -1;

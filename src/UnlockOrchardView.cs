@@ -61,7 +61,7 @@ public class UnlockOrchardView : UIWindow
         var tableData = App.GlobalTable.getTableData("StaticOrchardUnlock", m_itemID + 1);
         if (tableData == null)
         {
-            Debug.LogError("Error Table => StaticOrchardUnlock" + m_itemID + +1 + " Is Not Have");
+            Debug.LogError("Error Table => StaticOrchardUnlock" + m_itemID + 1 + " Is Not Have");
             return;
         }
 

@@ -122,7 +122,6 @@ public class UnlockTreeView : UIWindow
     }
 
     private void onInintPlatfrom() {
-        bool isMarketAPK = GlobalConfig.isMarketAPK;
-        m_gold.SetActive(isMarketAPK);
+        m_gold.SetActive(GlobalConfig.isMarketAPK);
     }
 }

@@ -61,8 +61,7 @@ public class GameUtility
 
     public static Transform FindDeepChild(GameObject _target, string _childName)
     {
-        Transform tr = null;
-        tr = _target.transform.Find(_childName);
+        Transform tr = _target.transform.Find(_childName);
 
         if (tr == null)
             foreach (Transform child in _target.transform)

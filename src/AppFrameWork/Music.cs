@@ -130,9 +130,7 @@ public class Music : MonoBehaviour
 
     public void playButtonAudio(string vTagType)
     {
-        string filename = "click";
-
-        playSound(filename);
+        playSound("click");
     }
 
     public void setMusicVolume(float volume)

@@ -114,7 +114,7 @@ namespace AppFrameWork
             int num = m_ScrollView.content.childCount;
             for (int i = 0; i < num; i++)
             {
-                BaseItem item = m_ScrollView.content.GetChild(i).GetComponent<BaseItem>() as BaseItem;
+                BaseItem item = m_ScrollView.content.GetChild(i).GetComponent<BaseItem>();
                 if(item.CurIndex >= 0 && item.CurIndex < m_aryData.Count)
                 {
                     item.onUpdateInfo(m_aryData[item.CurIndex], item.CurIndex);
@@ -148,7 +148,7 @@ namespace AppFrameWork
                 int num = m_ScrollView.content.childCount;
                 for (int i = 0; i < num; i++)
                 {
-                    BaseItem item = m_ScrollView.content.GetChild(i).GetComponent<BaseItem>() as BaseItem;
+                    BaseItem item = m_ScrollView.content.GetChild(i).GetComponent<BaseItem>();
                     if (item.sign >= 0)
                     {
                         if (item.sign < left || item.sign > right)
@@ -195,7 +195,7 @@ namespace AppFrameWork
                 int num = m_ScrollView.content.childCount;
                 for (int i = 0; i < num; i++)
                 {
-                    BaseItem item = m_ScrollView.content.GetChild(i).GetComponent<BaseItem>() as BaseItem;
+                    BaseItem item = m_ScrollView.content.GetChild(i).GetComponent<BaseItem>();
                     if (item.sign >= 0)
                     {
                         if (item.sign < top || item.sign > bottom)

@@ -29,7 +29,7 @@ namespace AppFrameWork
 
         protected virtual void Awake()
         {
-            m_ScrollView = this.transform.GetComponent<ScrollRect>() as ScrollRect;
+            m_ScrollView = this.transform.GetComponent<ScrollRect>();
             if(m_ScrollView.content.childCount > 0)
             {
                 Rect viewRect = this.GetComponent<RectTransform>().rect;
