@@ -37,12 +37,12 @@ public class GameData
     public BagData m_bagData = new BagData();
     private OrchardData m_orchardData = new OrchardData();
     /// <summary>
-    /// Speed-ups here and turns below default to 20 for a fresh save; a day reset uses the
-    /// GameConst values instead.
+    /// Speed-ups here and turns below start at the day's GameConst allowance for a fresh save, as a
+    /// day reset sets them.
     /// </summary>
-    private int m_speedUpCount = 20;
+    private int m_speedUpCount = GameConst.SpeedUpCount;
     public OfflineTime OfflineTime = new OfflineTime();
-    public int m_turnCount = 20;
+    public int m_turnCount = GameConst.TurnCount;
     private int m_everydayTurnCount;
     private int m_everydayVideoCount;
     private int m_everydayTreeLevelUpCount;

@@ -61,21 +61,21 @@ public class IngotsWithDrawNode : MonoBehaviour
     {
         App.Music.playButtonAudio("button");
         m_gearNum = 1;
-        m_gearAward = 0.3f;
+        m_gearAward = GameConst.IngotsWithDrawNum[0];
     }
 
     private void onGear2(bool isOn)
     {
         App.Music.playButtonAudio("button");
         m_gearNum = 2;
-        m_gearAward = 0.5f;
+        m_gearAward = GameConst.IngotsWithDrawNum[1];
     }
 
     private void onGear3(bool isOn)
     {
         App.Music.playButtonAudio("button");
         m_gearNum = 3;
-        m_gearAward = 1f;
+        m_gearAward = GameConst.IngotsWithDrawNum[2];
     }
 
     private void onGear4(bool isOn)
