@@ -1,5 +1,4 @@
-// Job tests of the other build (--no-market): each job of DESIGN.md "Jobs" run through the host
-// from a fresh save, as issue 4 describes it.
+// Job tests of the other build (--no-market): each job run through the host from a fresh save.
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;

@@ -1,7 +1,6 @@
-// Tests of the slips mended in issues 5 and 9, through the host where play reaches it; each fails if
-// its slip comes back. The saved day and the tree tasks are covered by MarketJobTests' restart and
-// task node tests, the red-bag gears by its withdraw test, the cheats award and the full-screen ad
-// by NoMarketJobTests.
+// Rule tests through the host where play reaches them; each fails if its rule breaks. The saved
+// day and the tree tasks are covered by MarketJobTests' restart and task node tests, the red-bag
+// gears by its withdraw test, the cheats award and the full-screen ad by NoMarketJobTests.
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -11,7 +10,7 @@ using SimpleJSON;
 using UnityEngine.UI;
 using Xunit;
 
-public class SlipTests
+public class PlayRuleTests
 {
     static int OtherDay()
     {
@@ -131,7 +130,7 @@ public class SlipTests
 /// process with the flag set in memory.
 /// </summary>
 [Collection("InProcessRules")]
-public class GearFourSlipTests
+public class GearFourRuleTests
 {
     [Fact]
     public void Gear4ShowsSignCount()
