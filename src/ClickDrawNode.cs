@@ -34,8 +34,6 @@ public class ClickDrawNode : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        gameObject.SetActive(GameConst.ServerClickAwardState);
-
         m_clickBtn.onClick.AddListener(onClickBtnClick);
 
         gameObject.SetActive(GameConst.ServerClickAwardState && !GlobalConfig.isMarketAPK);

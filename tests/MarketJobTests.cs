@@ -47,8 +47,6 @@ public class MarketJobTests
 
     static JsonNode Tree(JsonObject save, int i) => save["OrchardData"]["array"][i];
 
-    static int OtherDay => DateTime.Now.Day % 28 + 1;
-
     [Fact]
     public void Start_LoadsGameViewAndTheGuideHarvestsIntoTheAwardWindow()
     {
@@ -259,7 +257,7 @@ public class MarketJobTests
             s = Screens(host, "wait 4\n" + Head + "\n" + Draw + "\nscreen");
             Assert.Equal("请于次日提现", LastTip(s[0]));
             save = host.Save;
-            save["RedBagWithDrawData"]["Draw1Time"] = OtherDay;
+            save["RedBagWithDrawData"]["Draw1Time"] = Game.OtherDay;
             host.Save = save;
             s = Screens(host, "wait 4\n" + Head + "\n" + Draw + "\nscreen");
             Assert.Equal("6/20", Get(s[0], "WithDrawView/m_conAry/m_con3/Slider/Text"));
@@ -321,7 +319,7 @@ public class MarketJobTests
             Assert.Equal("升级2/10次果树", Get(after[1], "GameView/n_taskNode/m_undoneNode/m_undoneContent"));
 
             JsonObject save = host.Save;
-            save["SaveDay"] = OtherDay;
+            save["SaveDay"] = Game.OtherDay;
             host.Save = save;
             s = Screens(host, Level);
             Assert.Equal("升级1/10次果树", Get(s[0], "GameView/n_taskNode/m_undoneNode/m_undoneContent"));

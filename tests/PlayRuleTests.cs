@@ -1,7 +1,6 @@
 // Rule tests through the host where play reaches them; each fails if its rule breaks. The saved
 // day and the tree tasks are covered by MarketJobTests' restart and task node tests, the red-bag
 // gears by its withdraw test, the cheats award and the full-screen ad by NoMarketJobTests.
-using System;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -12,11 +11,6 @@ using Xunit;
 
 public class PlayRuleTests
 {
-    static int OtherDay()
-    {
-        return DateTime.Now.Day == 1 ? 2 : 1;
-    }
-
     [Fact]
     public void MainTaskClaimedOnce()
     {
@@ -104,7 +98,7 @@ public class PlayRuleTests
 
             // A save from another day starts with the day's withdrawals, each counted; the fourth
             // of the day is refused and spends nothing.
-            NoMarketJobTests.Edit(host, save => save["SaveDay"] = OtherDay());
+            NoMarketJobTests.Edit(host, save => save["SaveDay"] = Game.OtherDay);
             s = NoMarketJobTests.Screens(host.Run(NoMarketJobTests.In + draw + "screen\n"
                 + "click IngotsWithDrawView/m_ingotsNode/m_withDrawBtn\n" + videos + "click IngotsWithDrawView/m_ingotsNode/m_withDrawBtn\n"
                 + "click IngotsWithDrawView/m_ingotsNode/m_withDrawBtn\n" + videos + "click IngotsWithDrawView/m_ingotsNode/m_withDrawBtn\n"
@@ -118,7 +112,7 @@ public class PlayRuleTests
             Assert.Equal(51000, (int)host.Save["IngotsNum"]);
 
             // Another day starts the count again from 0.
-            NoMarketJobTests.Edit(host, save => { save["SaveDay"] = OtherDay(); save["IngotsWithDrawVideoCount"] = 8; });
+            NoMarketJobTests.Edit(host, save => { save["SaveDay"] = Game.OtherDay; save["IngotsWithDrawVideoCount"] = 8; });
             Assert.Contains("IngotsWithDrawView/m_ingotsNum: 48000", host.Run(NoMarketJobTests.In + draw + "screen", true));
             Assert.Equal(1, (int)host.Save["WithDrawCount"]);
         }
